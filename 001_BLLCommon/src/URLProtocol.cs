@@ -1,0 +1,83 @@
+using System;
+using System.Text;
+using Microsoft.Win32;
+
+namespace BLLCommon
+{
+    /// <summary>
+    /// Xapcn协议
+    /// </summary>
+    public class URLProtocol
+    {
+        /// <summary>
+        /// 创建Xapcn协议处理器
+        /// </summary>
+        public static void CreatHandleWeb()
+        {
+            string xapcnurl = @"CalrezaDistributer";
+            try
+            {
+                using (RegistryKey TopKey = Registry.ClassesRoot.CreateSubKey(xapcnurl))
+                {
+                    TopKey.CreateSubKey("DefaultIcon");
+                    // The empty "URL Protocol" value is what marks this class key as a link
+                    // protocol handler for the shell.
+                    TopKey.SetValue(@"URL Protocol", "");
+                    RegistryKey ShellKey = TopKey.CreateSubKey(@"shell");
+                    RegistryKey OpenKey = ShellKey.CreateSubKey(@"open");
+                    RegistryKey CommandKey = OpenKey.CreateSubKey(@"command");
+                    string temppath = Environment.GetEnvironmentVariable("Temp");
+                    string retpath = temppath + @"\calrezaClient.exe";
+                    // Command line is "<Temp>\calrezaClient.exe" "%1"; the quotes keep paths and
+                    // links with spaces as single arguments.
+                    CommandKey.SetValue("", @"""" + retpath + @""" ""%1""");
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private static string DecodeBase64(System.Text.Encoding Encoding, string encodedShareText)
+        {
+            string sResult = "";
+            try
+            {
+                byte[] btResult = Convert.FromBase64String(encodedShareText);
+                sResult = Encoding.GetString(btResult);
+            }
+            catch
+            {
+                // Input that is not valid Base64 is returned unchanged instead of failing.
+                sResult = encodedShareText;
+            }
+            return sResult;
+        }
+
+        /// <summary>
+        /// Xapcn协议判断，并返回分享目录
+        /// </summary>
+        /// <param name="weburl">Xapcn地址</param>
+        /// <returns></returns>
+        public static string DecodeWebUrl(string weburl)
+        {
+            string retstr = null;
+            // Index is found in the trimmed string but applied to the untrimmed one, so leading
+            // whitespace shifts the cut.
+            int sl = weburl.Trim().IndexOf(@"xapcndist{", 0);
+            if (-1 != sl)
+            {
+                weburl = weburl.Substring(sl);
+                int sj = weburl.IndexOf('}');
+                if (sj != -1)
+                {
+                    // Skips the 9 characters "xapcndist", so the result keeps the leading "{"; for
+                    // "xapcndist{QUJD}" this gives "{QUJD".
+                    retstr = weburl.Substring(9, sj - 9);
+                    retstr = DecodeBase64(System.Text.Encoding.UTF8, retstr);
+                }
+            }
+            return retstr;
+        }
+    }
+}

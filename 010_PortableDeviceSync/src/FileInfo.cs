@@ -1,0 +1,8 @@
+using Portable;
+
+namespace PortableDeviceSync
+{
+    public class FileInfo
+    {
+    }
+}
