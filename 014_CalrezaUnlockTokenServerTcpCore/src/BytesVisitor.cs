@@ -330,7 +330,7 @@ namespace Calreza.UnlockTokenServer.TcpCore
         public string GetString(int index, int length, Encoding encoding)
         {
             if(encoding==null)throw new ArgumentNullException("encoding");
-            return BytesExtensions.ToString(buffer, GetActualPosition(index), length);
+            return BytesExtensions.ToString(buffer, GetActualPosition(index), length, encoding);
         }
         /// <summary>
         /// 由当前对象克隆 指定的 访问器对象
