@@ -171,8 +171,9 @@ namespace Solbedex.Serialization.Document.Read
             m_Content.GoforwardChar();
             Number();
             // Moves to the next Reserved value, so Reserved must list each negative number sign
-            // right after its positive one; Value itself never holds the minus.
+            // right after its positive one; Value keeps the minus in front of the number.
             m_Token.Sign += 1;
+            m_Token.Value = "-" + m_Token.Value;
         }
 
         //得到实数数字。
@@ -182,6 +183,11 @@ namespace Solbedex.Serialization.Document.Read
             // A leading dot is cached with a zero in front, so '.5' is read as '0.5'.
             m_Cache.Append('0');
             Decimals();
+            m_Content.StepbackChar();
+
+            m_Token.Sign = Reserved.Number;
+            m_Token.Location = m_Content.Location;
+            m_Token.Value = m_Cache.ToString();
         }
 
         //得到数字。

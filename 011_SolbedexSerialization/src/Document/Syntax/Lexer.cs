@@ -194,7 +194,7 @@ namespace Solbedex.Serialization.Document.Syntax
                 {
                     // End of input inside an object is reported as a missing character at the end
                     // token's location.
-                    case Reserved.None: throw Fault.Missing('\\', token.Location);
+                    case Reserved.None: throw Fault.Missing('}', token.Location);
                     case Reserved.String:
                     // Both String and Object tokens are accepted as keys; the key is the token's
                     // text.
@@ -210,6 +210,9 @@ namespace Solbedex.Serialization.Document.Syntax
                             case Reserved.True: json.AddPorperty(key, true); break;
                             case Reserved.False: json.AddPorperty(key, false); break;
                             case Reserved.Number:
+                            case Reserved.NegativeNumber:
+                            case Reserved.HexNumber:
+                            case Reserved.NegativeHexNumber:
                             case Reserved.String:
                             // Numbers are stored as their token text, not converted. Typed
                             // conversion happens later from the string form.
@@ -244,7 +247,7 @@ namespace Solbedex.Serialization.Document.Syntax
                 token = m_Reader.Read();
                 switch (token.Sign)
                 {
-                    case Reserved.None: throw Fault.Missing('\\', token.Location);
+                    case Reserved.None: throw Fault.Missing(']', token.Location);
                     // A comma where a value is expected adds a null element: '[,1]' gives [null,
                     // 1] and '[1,,2]' gives [1, null, 2].
                     case Reserved.Comma:
@@ -279,6 +282,9 @@ namespace Solbedex.Serialization.Document.Syntax
                             return varray;
                         throw Fault.Unexpected(token);
                     case Reserved.Number:
+                    case Reserved.NegativeNumber:
+                    case Reserved.HexNumber:
+                    case Reserved.NegativeHexNumber:
                     case Reserved.String:
                     case Reserved.Object:
                         varray.Add(token.Value);
