@@ -229,10 +229,10 @@ namespace Solbedex.Serialization.Objects
             if (TypeAssert.IsBaseType(type))
                 return GetBaseObject(type, value.ToString());
             if (TypeAssert.TypeOfIList.IsAssignableFrom(type))
-                return GetListObject(type, value as Varray);
+                return GetListObject(type, value);
             if (TypeAssert.TypeOfIDictionary.IsAssignableFrom(type))
-                return GetDictObject(type, value as IDictionary);
-            return GetMazyObject(type, value as Json);
+                return GetDictObject(type, value);
+            return GetMazyObject(type, value);
         }
         /// <summary>
         /// 读取 <see cref="Json"/> 对象的值的字符表示形式，并构建为一个基础类型的实例。
@@ -382,7 +382,7 @@ namespace Solbedex.Serialization.Objects
                 if (flag)
                     entryType = type.GetElementType();
                 else if (flag = type.IsGenericType)
-                    entryType = type.GetGenericArguments()[0];
+                    entryType = typeof(KeyValuePair<,>).MakeGenericType(type.GetGenericArguments());
                 if (flag)
                 {
                     keyType = entryType.GetProperty("Key").PropertyType;
@@ -437,9 +437,12 @@ namespace Solbedex.Serialization.Objects
         /// <param name="value">属性的值。</param>
         private static void AddJsonProperty(Json json, IField field, object value)
         {
-            // An alias, when present, replaces the field name as the property key.
+            // An alias, when present, replaces the field name as the property key, and a property's
+            // backing field is keyed by the property name, as TypeMemberCache looks them up.
             if (null != field.Alias)
-                json.AddPorperty(field.Alias.Value, value);
+                json.AddPorperty(field.Alias.Alias, value);
+            else if (field.Name[0] == '<')
+                json.AddPorperty(field.Name.Substring(1, field.Name.IndexOf('>') - 1), value);
             else
                 json.AddPorperty(field.Name, value);
         }
