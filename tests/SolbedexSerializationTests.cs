@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using Solbedex.Serialization;
+using Solbedex.Serialization.Document.Contents;
+using Solbedex.Serialization.Document.Syntax;
+using Solbedex.Serialization.Document.Tokens;
+using Solbedex.Serialization.Objects;
+using Solbedex.Serialization.Reflections;
+using Xunit;
+
+namespace Tests
+{
+    public class SolbedexSerializationTests
+    {
+        public class Inner
+        {
+            public decimal Price;
+            public int[] Codes;
+        }
+
+        public class Sample
+        {
+            public int Count;
+            public double Ratio;
+            public bool On;
+            public string Name;
+            public DateTime When;
+            public List<int> Numbers;
+            public Inner Child;
+            [Alias("label")] public string Caption;
+        }
+
+        public class Keys
+        {
+            [Alias("user-id")] public int UserId;
+            public string Title { get; set; }
+        }
+
+        public class NoDefault
+        {
+            public int Value;
+            public NoDefault(int value) { Value = value; }
+        }
+
+        public class Clash
+        {
+            public int id;
+            [Alias("id")] public int Other;
+        }
+
+        private const string Document =
+            "{\n  // line comment\n  \"name\": \"a\\\"b\\n\\tc\", /* block */ 'single': 'x\"y',\n" +
+            "  bare: -12.5e+3, \"list\": [1, -2, 0.5, true, false, null, [], {\"k\": \"v\"}],\n  \"empty\": {}\n}";
+
+        private static void AssertDocument(Json json)
+        {
+            Assert.Equal("a\"b\n\tc", json["name"]);
+            Assert.Equal("x\"y", json["single"]);
+            Assert.Equal("-12.5E+3", json["bare"]);
+            var list = (Varray)json["list"];
+            Assert.Equal(new object[] { "1", "-2", "0.5", true, false, null }, new List<object>(list).GetRange(0, 6));
+            Assert.Empty((Varray)list[6]);
+            Assert.Equal("v", ((Json)list[7])["k"]);
+            Assert.Empty((Json)json["empty"]);
+        }
+
+        private static SyntaxException Fails(string text)
+        {
+            var lexer = new Lexer(new TextContent(text));
+            Assert.Null(lexer.Analyse());
+            Assert.False(lexer.LastResult);
+            return Assert.IsType<SyntaxException>(lexer.LastError);
+        }
+
+        [Fact]
+        public void ParseReadsTextAndStreamAndReportsWhereSyntaxFails()
+        {
+            AssertDocument(Json.Parse(Document));
+            AssertDocument(Json.Parse(new MemoryStream(Encoding.UTF8.GetBytes(Document))));
+            var varray = Varray.Parse("[-1, {\"a\": [2]}]");
+            Assert.Equal("-1", varray[0]);
+            Assert.Equal("2", ((Varray)((Json)varray[1])["a"])[0]);
+
+            Assert.Null(Json.Parse("{\"a\": 1,\n \"b\" 2}"));
+            var error = Fails("{\"a\": 1,\n \"b\" 2}");
+            Assert.Equal(2, error.Position.Line);
+            Assert.Equal(7, error.Position.Row);
+            Assert.Contains("2 行 7 列", error.Message);
+        }
+
+        [Fact]
+        public void PrintGivesTextAndStreamThatParseBackToTheSameValues()
+        {
+            var json = Json.Parse(Document);
+            AssertDocument(Json.Parse(json.ToString()));
+            var stream = new MemoryStream();
+            json.Serialize(stream);
+            stream.Position = 0;
+            AssertDocument(Json.Parse(stream));
+        }
+
+        [Fact]
+        public void TransferTakesAnObjectToJsonAndBackAndAVarrayToListsAndUnknownKeysFail()
+        {
+            var sample = new Sample
+            {
+                Count = -3, Ratio = 0.1, On = true, Name = "n", When = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc),
+                Numbers = new List<int> { 1, 2 }, Child = new Inner { Price = 1.25m, Codes = new[] { 7 } }, Caption = "c"
+            };
+            var json = Transfer.ToJson(sample);
+            Assert.Equal("c", json["label"]);
+            Assert.False(json.ExistsPorperty("Caption"));
+
+            var back = Json.Parse(json.ToString()).ToObject<Sample>();
+            Assert.Equal(-3, back.Count);
+            Assert.Equal(0.1, back.Ratio);
+            Assert.True(back.On);
+            Assert.Equal("n", back.Name);
+            Assert.Equal(sample.When, back.When);
+            Assert.Equal(new List<int> { 1, 2 }, back.Numbers);
+            Assert.Equal(1.25m, back.Child.Price);
+            Assert.Equal(new[] { 7 }, back.Child.Codes);
+            Assert.Equal("c", back.Caption);
+
+            var varray = Varray.Parse("[1, -2, 0x10]");
+            Assert.Equal(new List<int> { 1, -2, 16 }, varray.ToObject<List<int>>());
+            Assert.Equal(new[] { 1, -2, 16 }, (int[])varray.ToObject(typeof(int[])));
+
+            var e = Assert.Throws<SerializationException>(() => Json.Parse("{\"nope\": 1}").ToObject<Sample>());
+            Assert.IsType<SerializationException>(e.InnerException);
+        }
+
+        [Fact]
+        public void NumbersKeepTheirTextAndMalformedNumbersFail()
+        {
+            Assert.Equal(new object[] { "2", "0.5", "0x1F", "-0x1f", "1.5E-3" }, Varray.Parse("[+2, .5, 0x1F, -0x1f, 1.5e-3]"));
+            Assert.Equal("-0x1f", Json.Parse("{a: -0x1f}")["a"]);
+            foreach (var text in new[] { "[1e5]", "[1.]", "[1x2]", "[0x]" })
+                Fails(text);
+        }
+
+        [Fact]
+        public void LexerRulesForSeparatorsRootsAndEmptyDocuments()
+        {
+            Assert.Equal(new object[] { null, "1", null, "2" }, Varray.Parse("[,1,,2,]"));
+            Assert.Equal("1", Json.Parse("{\"a\": 1};;")["a"]);
+
+            var lexer = new Lexer(new TextContent("  "));
+            Assert.Null(lexer.Analyse());
+            Assert.True(lexer.LastResult);
+
+            Fails("[1];");
+            Fails("{\"a\": 1,}");
+            Fails("1");
+            Assert.Contains("'}'", Fails("{\"a\": 1").Message);
+            Assert.Contains("']'", Fails("[1,").Message);
+            Assert.Contains("':'", Fails("{\"a\" 1}").Message);
+            Assert.Contains("\\q", Fails("[\"\\q\"]").Message);
+            Assert.Contains("*/", Fails("[/* open").Message);
+            var error = Fails("[\"ab\ncd\"]");
+            Assert.Equal(1, error.Position.Line);
+        }
+
+        [Fact]
+        public void PrintWritesClrValuesAndEveryEscapeSoTheyReadBack()
+        {
+            var json = new Json();
+            json["s"] = "q\"\\\0\a\b\f\n\r\t\v'";
+            json["i"] = -5;
+            json["d"] = 0.1 + 0.2;
+            json["e"] = 1e20;
+            json["n"] = null;
+            json["c"] = 'x';
+            json["o"] = new Inner { Price = 2m };
+            var back = Json.Parse(json.ToString());
+            Assert.Equal(json["s"], back["s"]);
+            Assert.Equal("-5", back["i"]);
+            Assert.Equal(0.1 + 0.2, back.GetDouble("d"));
+            Assert.Equal("1E+20", back["e"]);
+            Assert.True(back.ExistsPorperty("n"));
+            Assert.Null(back["n"]);
+            Assert.Equal("x", back["c"]);
+            Assert.Equal("2", ((Json)back["o"])["Price"]);
+        }
+
+        [Fact]
+        public void TransferConvertsTextByTargetTypeAndRejectsMismatches()
+        {
+            var sample = Json.Parse("{\"Count\": -0x10, \"Ratio\": 1.5e+2, \"On\": true}").ToObject<Sample>();
+            Assert.Equal(-16, sample.Count);
+            Assert.Equal(150.0, sample.Ratio);
+
+            var dict = (Dictionary<int, string>)Json.Parse("{\"1\": \"a\", \"2\": null}").ToObject(typeof(Dictionary<int, string>));
+            Assert.Equal("a", dict[1]);
+            Assert.Null(dict[2]);
+
+            Assert.IsType<OverflowException>(Assert.Throws<SerializationException>(
+                () => Json.Parse("{\"Count\": 99999999999}").ToObject<Sample>()).InnerException);
+            Assert.IsType<FormatException>(Assert.Throws<SerializationException>(
+                () => Json.Parse("{\"Count\": 1.5}").ToObject<Sample>()).InnerException);
+            Assert.IsType<SerializationException>(Assert.Throws<SerializationException>(
+                () => Json.Parse("{\"Child\": [1]}").ToObject<Sample>()).InnerException);
+        }
+
+        [Fact]
+        public void AliasesAndPropertyBackingFieldsKeepOneKeyBothWays()
+        {
+            var json = Transfer.ToJson(new Keys { UserId = 4, Title = "t" });
+            Assert.Equal(4, json["user-id"]);
+            Assert.Equal("t", json["Title"]);
+            var back = Json.Parse(json.ToString()).ToObject<Keys>();
+            Assert.Equal(4, back.UserId);
+            Assert.Equal("t", back.Title);
+        }
+
+        [Fact]
+        public void TypesWithoutAParameterlessConstructorOrWithClashingKeysFail()
+        {
+            Assert.Throws<ReflectionException>(() => Json.Parse("{\"Value\": 1}").ToObject(typeof(NoDefault)));
+            Assert.Throws<ReflectionException>(() => Transfer.ToJson(new Clash()));
+        }
+    }
+}
