@@ -101,9 +101,6 @@ namespace PortableDeviceSync
         public void GetAllFiles(Action<List<string>> callback)
         {
             GetAllFiles base_callback = new GetAllFiles();
-            // The completion delegate is attached only after the request starts, so a callback
-            // raised during this call finds no handler and the result is lost.
-            m_spStorage.GetAllFiles(null, base_callback);
             base_callback.GetAllFilesComplete = delegate(string[] files, object arg, int errorCode)
                 {
                     if (null != callback)
@@ -120,6 +117,7 @@ namespace PortableDeviceSync
                         }
                     }
                 };
+            m_spStorage.GetAllFiles(null, base_callback);
         }
 
         public void GetAllFolders(Action<List<string>> callback)
