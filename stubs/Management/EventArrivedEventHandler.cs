@@ -1,0 +1,8 @@
+// Stand-in for System.Management.EventArrivedEventHandler (WMI, which Mono lacks).
+namespace System.Management
+{
+    /// <summary>
+    /// Handles an event that a ManagementEventWatcher saw.
+    /// </summary>
+    public delegate void EventArrivedEventHandler(object sender, EventArrivedEventArgs e);
+}

@@ -1,0 +1,13 @@
+// Stand-in for System.Management.ManagementNamedValueCollection (WMI, which Mono lacks): named
+// context values.
+using System.Collections.Specialized;
+
+namespace System.Management
+{
+    /// <summary>
+    /// Named values given as a WMI context.
+    /// </summary>
+    public class ManagementNamedValueCollection : NameObjectCollectionBase
+    {
+    }
+}
