@@ -71,9 +71,9 @@ namespace BLLCommon
                 int sj = weburl.IndexOf('}');
                 if (sj != -1)
                 {
-                    // Skips the 9 characters "xapcndist", so the result keeps the leading "{"; for
-                    // "xapcndist{QUJD}" this gives "{QUJD".
-                    retstr = weburl.Substring(9, sj - 9);
+                    // Skips the 10 characters "xapcndist{", so only the text inside the braces is
+                    // decoded.
+                    retstr = weburl.Substring(10, sj - 10);
                     retstr = DecodeBase64(System.Text.Encoding.UTF8, retstr);
                 }
             }
