@@ -17,9 +17,7 @@ namespace Upgrade
                 baseDir += Path.DirectorySeparatorChar;
             while ((theEntry = s.GetNextEntry()) != null)
             {
-                string directoryName = Path.GetDirectoryName(args[1]);
                 string fileName = Path.GetFileName(theEntry.Name);
-                Directory.CreateDirectory(directoryName);
                 if (fileName != String.Empty)
                 {
                     // Entry names can contain ".." segments. Any entry whose resolved path falls
@@ -27,6 +25,7 @@ namespace Upgrade
                     string targetPath = Path.GetFullPath(args[1] + theEntry.Name);
                     if (!targetPath.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
                         continue;
+                    Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
                     // Clears read-only and similar attributes so File.Create can overwrite the
                     // existing file.
                     if (File.Exists(targetPath))

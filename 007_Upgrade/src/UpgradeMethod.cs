@@ -107,7 +107,7 @@ namespace Upgrade
 
                 if (Directory.Exists(file))
                 {
-                    string currentdir = desfolderdir + "\\" + file.Substring(file.LastIndexOf("\\") + 1);
+                    string currentdir = desfolderdir + "\\" + Path.GetFileName(file);
                     if (!Directory.Exists(currentdir))
                     {
                         Directory.CreateDirectory(currentdir);
@@ -118,7 +118,7 @@ namespace Upgrade
 
                 else
                 {
-                    string srcfileName = file.Substring(file.LastIndexOf("\\") + 1);
+                    string srcfileName = Path.GetFileName(file);
 
                     srcfileName = desfolderdir + "\\" + srcfileName;
 

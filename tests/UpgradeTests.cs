@@ -1,0 +1,77 @@
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
+using Upgrade;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Process environment")]
+    public class UpgradeTests
+    {
+        private static void AddEntry(ZipOutputStream archive, string name, string text)
+        {
+            byte[] data = Encoding.UTF8.GetBytes(text);
+            archive.PutNextEntry(new ZipEntry(name));
+            archive.Write(data, 0, data.Length);
+        }
+
+        [Fact]
+        public void UpgradeUnpacksTheArchiveOverTheInstallFolderAndRestartsServiceAndClient()
+        {
+            string install = Path.Combine(StandIns.NewFolder(), "Calreza");
+            Directory.CreateDirectory(Path.Combine(install, "Upgrade"));
+            File.WriteAllText(Path.Combine(install, "Client.dll"), "old");
+            using (ZipOutputStream archive = new ZipOutputStream(File.Create(Path.Combine(install, "Upgrade", "update.zip"))))
+            {
+                AddEntry(archive, "Client.dll", "new");
+                AddEntry(archive, "Plugins/Phone/Phone.dll", "phone");
+                AddEntry(archive, "../Outside.dll", "outside");
+            }
+            string services = StandIns.Services("CalrezaPhoneService|CalrezaPhoneService|Running");
+            StandIns.EndAll("CalrezaClient");
+            Process client = StandIns.StartWaiting(install, "CalrezaClient.exe");
+            try
+            {
+                StandIns.Run("Upgrade.exe", install);
+                Assert.True(client.WaitForExit(5000));
+                Assert.Equal("new", File.ReadAllText(Path.Combine(install, "Client.dll")));
+                Assert.Equal("phone", File.ReadAllText(Path.Combine(install, "Plugins", "Phone", "Phone.dll")));
+                Assert.False(File.Exists(Path.Combine(install, "..", "Outside.dll")));
+                Assert.False(Directory.Exists(Path.Combine(install, "Upgrade")));
+                Assert.Equal("Running", StandIns.ServiceStatus(services));
+                Assert.Single(StandIns.Running("CalrezaClient", install));
+            }
+            finally
+            {
+                StandIns.EndAll("CalrezaClient");
+            }
+        }
+
+        [Fact]
+        public void CopyDirectoryPutsTheFolderUnderATargetWithBackslashAndItsContentIntoOneWithout()
+        {
+            string root = StandIns.NewFolder();
+            Directory.CreateDirectory(Path.Combine(root, "src", "sub"));
+            File.WriteAllText(Path.Combine(root, "src", "a.txt"), "a");
+            File.WriteAllText(Path.Combine(root, "src", "sub", "b.txt"), "b");
+
+            new UpgradeMethod().CopyDirectory(root + @"\src", root + @"\with\");
+            new UpgradeMethod().CopyDirectory(root + @"\src", root + @"\without");
+            Assert.Equal("b", File.ReadAllText(Path.Combine(root, "with", "src", "sub", "b.txt")));
+            Assert.Equal("a", File.ReadAllText(Path.Combine(root, "with", "src", "a.txt")));
+            Assert.Equal("b", File.ReadAllText(Path.Combine(root, "without", "sub", "b.txt")));
+            Assert.Equal("a", File.ReadAllText(Path.Combine(root, "without", "a.txt")));
+        }
+
+        [Fact]
+        public void StopServiceStopsARunningServiceAndIsFalseForAnUnknownName()
+        {
+            string services = StandIns.Services("CalrezaPhoneService|CalrezaPhoneService|Running");
+            Assert.True(new UpgradeMethod().stopService("CalrezaPhoneService"));
+            Assert.Equal("Stopped", StandIns.ServiceStatus(services));
+            Assert.False(new UpgradeMethod().stopService("NoSuchService"));
+        }
+    }
+}
