@@ -1,0 +1,20 @@
+using System;
+
+namespace Microsoft.SmartDevice.ConnectivityQ
+{
+    /// <summary>
+    /// Thrown when an application is asked for that is not installed on the device.
+    /// </summary>
+    public class AppNotInstalledException : Exception
+    {
+        public AppNotInstalledException()
+            : base()
+        {
+        }
+
+        public AppNotInstalledException(string message)
+            : base(message)
+        {
+        }
+    }
+}
