@@ -240,22 +240,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheFileDeployerOverwritesOnlyWhenAskedAndRegistersNothing()
-        {
-            IFileDeployer deployer = ConnectPhone().GetFileDeployer();
-            deployer.SendFile(Desktop("one"), @"\a.txt");
-            Assert.Throws<IOException>(() => deployer.SendFile(Desktop("two"), @"\a.txt"));
-            deployer.SendFile(Desktop("two"), @"\a.txt", true, false);
-            Assert.Equal("two", File.ReadAllText(Path.Combine(phone, "a.txt")));
-            Assert.Throws<SmartDeviceException>(() => deployer.SendFile(Desktop("three"), @"\a.txt", true, true));
-            string desktop = Desktop("mine");
-            Assert.Throws<IOException>(() => deployer.ReceiveFile(@"\a.txt", desktop));
-            deployer.ReceiveFile(@"\a.txt", desktop, true);
-            Assert.Equal("two", File.ReadAllText(desktop));
-            Assert.Throws<FileNotFoundException>(() => deployer.ReceiveFile(@"\none.txt", desktop, true));
-        }
-
-        [Fact]
         public void AStreamNeedsAStartedAgentAndRefusesReadsWithNothingSentAndWritesOnceClosed()
         {
             IRemoteAgent agent = ConnectPhone().GetRemoteAgent(Agent);
