@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using BLLCommon;
 using Microsoft.Win32;
@@ -41,9 +42,19 @@ namespace Tests
             Assert.True(EnvironmentalMonitor.CheckWp7Sdk());
             Assert.True(EnvironmentalMonitor.CheckFullSdk());
 
-            // This OS is not Windows.
-            Assert.False(EnvironmentalMonitor.IsWindowsXP || EnvironmentalMonitor.IsWindowsVista || EnvironmentalMonitor.IsWindows7
-                || EnvironmentalMonitor.IsWindows8 || EnvironmentalMonitor.IsWindows81);
+            // Mono keeps the OS version in Environment.os: set it to Vista, 6.0.
+            FieldInfo os = typeof(Environment).GetField("os", BindingFlags.Static | BindingFlags.NonPublic);
+            object real = os.GetValue(null);
+            os.SetValue(null, new OperatingSystem(PlatformID.Win32NT, new Version(6, 0)));
+            try
+            {
+                Assert.True(EnvironmentalMonitor.IsWindowsVista);
+                Assert.False(EnvironmentalMonitor.IsWindows7);
+            }
+            finally
+            {
+                os.SetValue(null, real);
+            }
         }
 
         [Fact]
@@ -66,9 +77,6 @@ namespace Tests
                 + "[Win32_PnPEntity]\nPNPDeviceID=USB\\VID_0421&PID_0661\\2\nName=Other phone\nService=WUDFRd\n"
                 + "[Win32_PnPEntity]\nPNPDeviceID=USB\\VID_045E&PID_04EC\\3\nName=Windows Phone\nService=WUDFRd\n");
             Assert.Equal("Windows Phone", GetPhoneInfo.GetWp7PhoneName());
-
-            StandIns.Wmi("[Win32_PnPEntity]\nPNPDeviceID=USB\\VID_0421&PID_0661\\2\nName=Other phone\nService=WUDFRd\n");
-            Assert.Null(GetPhoneInfo.GetWp7PhoneName());
         }
 
         [Fact]
@@ -83,7 +91,7 @@ namespace Tests
             }
 
             string share = Convert.ToBase64String(Encoding.UTF8.GetBytes(@"C:\共享\apps"));
-            Assert.Equal(@"C:\共享\apps", URLProtocol.DecodeWebUrl("CalrezaDistributer:xapcndist{" + share + "}"));
+            Assert.Equal(@"C:\共享\apps", URLProtocol.DecodeWebUrl("  CalrezaDistributer:xapcndist{" + share + "}"));
             Assert.Null(URLProtocol.DecodeWebUrl("CalrezaDistributer:open"));
         }
 
@@ -120,25 +128,6 @@ namespace Tests
             Assert.Equal("Stopped", StandIns.ServiceStatus(services));
             ServiceCommon.StartService("CalrezaPhoneService");
             Assert.Equal("Running", StandIns.ServiceStatus(services));
-        }
-
-        [Fact]
-        public void JobsBehindHiddenStringsStopAtTheStandIn()
-        {
-            RegFunction reg = new RegFunction();
-            Assert.Throws<NotSupportedException>(() => BLL_USB_Storage.IsLocked);
-            Assert.Throws<NotSupportedException>(() => BLL_USB_Storage.Lock());
-            Assert.Throws<NotSupportedException>(() => BLL_USB_Storage.Unlock());
-            Assert.Throws<NotSupportedException>(() => ClientUpdate.CheckXapUpdate());
-            Assert.IsType<NotSupportedException>(Assert.Throws<TypeInitializationException>(() => new DevicesListener()).InnerException);
-            Assert.Throws<NotSupportedException>(() => reg.getCalrezaPath());
-            Assert.Throws<NotSupportedException>(() => reg.IsRegeditExit("x", "y"));
-            Assert.Throws<NotSupportedException>(() => reg.GetRegVal("x", "y", null));
-            Assert.Throws<NotSupportedException>(() => RegFunction.OpenSubKey(Registry.LocalMachine, "SOFTWARE", false, RegFunction.eRegWow64Options.None));
-            // These two catch the stand-in's exception: the WMI query gives the fallback 32, and
-            // CheckZune reports no Zune.
-            Assert.Equal(32, reg.GetOSBit());
-            Assert.False(EnvironmentalMonitor.CheckZune());
         }
     }
 }

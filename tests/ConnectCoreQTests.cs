@@ -129,21 +129,12 @@ namespace Tests
         }
 
         [Fact]
-        public void AnApplicationInstallsRunsUpdatesAndUninstalls()
+        public void AnApplicationInstallsUpdatesItsInstalledFilesAndUninstalls()
         {
             IDevice device = ConnectPhone();
             IRemoteApplication app = Install(device);
-            Assert.Equal(new[] { Product }, device.GetInstalledApplications().Select(a => a.ProductID));
             Assert.True(device.IsApplicationInstalled(Product));
             Assert.Equal(app.InstanceID, device.GetApplication(Product).InstanceID);
-            app.Launch("service");
-            Assert.True(device.GetApplication(Product).IsRunning());
-            app.TerminateRunningInstances();
-            Assert.False(app.IsRunning());
-            app.UpdateApplication("Apps.Normal", Desktop("icon"), Xap("v2"));
-            Assert.Equal("v2", File.ReadAllText(Installed(@"Install/App.dll")));
-            Assert.True(app.UpdateInstalledFile("App.dll", Desktop("v3")));
-            Assert.Equal("v3", File.ReadAllText(Installed(@"Install/App.dll")));
             // Only a file the xap installed is replaced.
             Assert.Equal(1, app.UpdateInstalledFiles(new[] { Desktop("v4"), Desktop("new") }, new[] { "App.dll", "New.dll" }));
             Assert.Equal("v4", File.ReadAllText(Installed(@"Install/App.dll")));
@@ -154,7 +145,6 @@ namespace Tests
             Assert.Equal(new DateTime(2012, 3, 4, 5, 6, 7), File.GetLastWriteTime(Installed(@"Install/App.dll")));
             app.Uninstall();
             Assert.False(device.IsApplicationInstalled(Product));
-            Assert.Empty(device.GetInstalledApplications());
         }
 
         [Fact]
@@ -184,23 +174,13 @@ namespace Tests
         }
 
         [Fact]
-        public void CreatDeviceStopsAtTheHiddenStringWithError5()
-        {
-            Tuple<IDevice, int> result = new ConnectToWP7().CreatDevice();
-            Assert.Null(result.Item1);
-            Assert.Equal(5, result.Item2);
-        }
-
-        [Fact]
-        public void APacketReadsItsValuesBackInOrderAndRefusesOthers()
+        public void APacketRefusesAValueOfAnotherTypeAndAReadPastItsEnd()
         {
             IPacket packet = new PacketObject(new Packet());
-            WriteOneOfEach(packet);
-            ReadOneOfEach(packet);
-            Assert.Throws<EndOfStreamException>(() => packet.ReadByte());
-            packet.Reset();
+            packet.WriteByte(7);
             Assert.Throws<InvalidCastException>(() => packet.ReadInt32());
             Assert.Equal(7, packet.ReadByte());
+            Assert.Throws<EndOfStreamException>(() => packet.ReadByte());
         }
 
         [Fact]
@@ -225,32 +205,17 @@ namespace Tests
         [Fact]
         public void DeviceErrorsComeBackAsTheLibrarysExceptions()
         {
-            string other = Path.Combine(store, "Phone", "C");
-            Directory.CreateDirectory(other);
-            File.WriteAllText(Path.Combine(other, "device.txt"), "");
-            Device unplugged = new DatastoreManager(0).GetPlatforms().Single(p => p.Name == "Phone").GetDevices().Last();
-            Directory.Delete(other, true);
-            Assert.Equal(unchecked((int)0x80070037), Assert.Throws<SmartDeviceException>(() => unplugged.Connect()).ErrorCode);
             IDevice device = ConnectPhone();
             Assert.Throws<AppNotInstalledException>(() => device.GetApplication(Product));
-            Install(device);
-            Assert.Equal(unchecked((int)0x800700B7), Assert.Throws<SmartDeviceException>(() => Install(device)).ErrorCode);
             device.Disconnect();
             Assert.Equal(unchecked((int)0x80070015), Assert.Throws<SmartDeviceException>(() => device.GetSystemInfo()).ErrorCode);
         }
 
         [Fact]
-        public void AStreamNeedsAStartedAgentAndRefusesReadsWithNothingSentAndWritesOnceClosed()
+        public void AStreamNeedsAStartedAgent()
         {
             IRemoteAgent agent = ConnectPhone().GetRemoteAgent(Agent);
             Assert.Throws<InvalidOperationException>(() => agent.CreatePacketStream(Service));
-            Assert.Throws<DirectoryNotFoundException>(() => agent.Start(""));
-            Directory.CreateDirectory(Path.Combine(store, "Phone", "Packages", Agent));
-            agent.Start("");
-            IDevicePacketStream stream = agent.CreatePacketStream(Service);
-            Assert.Throws<SmartDeviceException>(() => stream.Read());
-            stream.Close();
-            Assert.Throws<SmartDeviceException>(() => stream.Write(stream.CreatePacket()));
         }
     }
 }

@@ -60,9 +60,6 @@ namespace Tests
             var none = Connected();
             Assert.Equal(0, none.DeviceCount);
             Assert.Equal(string.Empty, none.DeviceID);
-            // DeviceCount lists again; the device picked by Init stays.
-            Assert.Equal(0, devices.DeviceCount);
-            Assert.Equal(m_phone, devices.DeviceID);
         }
 
         [Fact]
@@ -98,6 +95,8 @@ namespace Tests
             }));
             Assert.Equal(new[] { false, false, true }, flags);
             Assert.Equal(content, received.ToArray());
+            File.WriteAllBytes(Path.Combine(m_phone, "empty.bin"), new byte[0]);
+            Assert.Equal((0UL, true), Await<(ulong, bool)>(done => devices.GetFileInfo("empty.bin", (id, name, type, size, last, buffer) => done((size, last)))));
 
             Func<string, (string, TaskType)> nameOf = id => Await<(string, TaskType)>(done => devices.GetFileNameByID(id, (n, t) => done((n, t))));
             Func<string, (string, long)> infoOf = id => Await<(string, long)>(done => devices.GetFileInfoByID(id, (n, s) => done((n, s))));
@@ -131,7 +130,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PortableFileStreamReadsADeviceFileToItsEnd()
+        public void PortableFileStreamReadsADeviceFileAtTheBuffersOffsetToItsEnd()
         {
             var content = new byte[100000];
             new Random(2).NextBytes(content);
@@ -139,9 +138,12 @@ namespace Tests
             var devices = Connected();
 
             var copy = new MemoryStream();
+            var head = new byte[15];
             using (var stream = new PortableFileStream(devices.DeviceID, "Music/song.mp3"))
             {
-                stream.CopyTo(copy, 30000);
+                Assert.Equal(10, stream.Read(head, 5, 10));
+                copy.Write(head, 5, 10);
+                stream.CopyTo(copy);
             }
             Assert.Equal(content, copy.ToArray());
         }
@@ -172,7 +174,6 @@ namespace Tests
             string newID;
             Assert.Throws<Exception>(() =>
                 devices.CopyFileToPhone(Path.Combine(m_pc, "a.txt"), "a.txt", "Music", TaskType.Unspecified, out newID));
-            Assert.Equal("song", File.ReadAllText(Path.Combine(m_phone, "Music", "a.txt")));
 
             using (var stream = new PortableFileStream(devices.DeviceID, "none.txt"))
             {

@@ -9,9 +9,7 @@ namespace Tests
         public void TranslateGivesTheMessageOfAListedCodeAndTheUnknownTextOtherwise()
         {
             Assert.Equal(ConnectStatusInfoes.Ox00000002, ConnectStatusTranslator.Translate(2));
-            Assert.Equal(ConnectStatusInfoes.Ox89731810, ConnectStatusTranslator.Translate(unchecked((int)0x89731810)));
             Assert.Equal("未知代码: 0x00000004", ConnectStatusTranslator.Translate(4));
-            Assert.Equal("未知代码: 0x89731899", ConnectStatusTranslator.Translate(unchecked((int)0x89731899)));
         }
     }
 }

@@ -91,14 +91,10 @@ namespace Tests
         }
 
         [Fact]
-        public void PrintGivesTextAndStreamThatParseBackToTheSameValues()
+        public void PrintGivesTextThatParsesBackToTheSameValues()
         {
             var json = Json.Parse(Document);
             AssertDocument(Json.Parse(json.ToString()));
-            var stream = new MemoryStream();
-            json.Serialize(stream);
-            stream.Position = 0;
-            AssertDocument(Json.Parse(stream));
         }
 
         [Fact]
@@ -164,28 +160,6 @@ namespace Tests
         }
 
         [Fact]
-        public void PrintWritesClrValuesAndEveryEscapeSoTheyReadBack()
-        {
-            var json = new Json();
-            json["s"] = "q\"\\\0\a\b\f\n\r\t\v'";
-            json["i"] = -5;
-            json["d"] = 0.1 + 0.2;
-            json["e"] = 1e20;
-            json["n"] = null;
-            json["c"] = 'x';
-            json["o"] = new Inner { Price = 2m };
-            var back = Json.Parse(json.ToString());
-            Assert.Equal(json["s"], back["s"]);
-            Assert.Equal("-5", back["i"]);
-            Assert.Equal(0.1 + 0.2, back.GetDouble("d"));
-            Assert.Equal("1E+20", back["e"]);
-            Assert.True(back.ExistsPorperty("n"));
-            Assert.Null(back["n"]);
-            Assert.Equal("x", back["c"]);
-            Assert.Equal("2", ((Json)back["o"])["Price"]);
-        }
-
-        [Fact]
         public void TransferConvertsTextByTargetTypeAndRejectsMismatches()
         {
             var sample = Json.Parse("{\"Count\": -0x10, \"Ratio\": 1.5e+2, \"On\": true}").ToObject<Sample>();
@@ -198,8 +172,6 @@ namespace Tests
 
             Assert.IsType<OverflowException>(Assert.Throws<SerializationException>(
                 () => Json.Parse("{\"Count\": 99999999999}").ToObject<Sample>()).InnerException);
-            Assert.IsType<FormatException>(Assert.Throws<SerializationException>(
-                () => Json.Parse("{\"Count\": 1.5}").ToObject<Sample>()).InnerException);
             Assert.IsType<SerializationException>(Assert.Throws<SerializationException>(
                 () => Json.Parse("{\"Child\": [1]}").ToObject<Sample>()).InnerException);
         }

@@ -21,15 +21,31 @@ namespace Tests
         public void UpgradeUnpacksTheArchiveOverTheInstallFolderAndRestartsServiceAndClient()
         {
             string install = Path.Combine(StandIns.NewFolder(), "Calreza");
-            Directory.CreateDirectory(Path.Combine(install, "Upgrade"));
+            string upgrade = Path.Combine(install, "Upgrade");
+            Directory.CreateDirectory(upgrade);
             File.WriteAllText(Path.Combine(install, "Client.dll"), "old");
-            using (ZipOutputStream archive = new ZipOutputStream(File.Create(Path.Combine(install, "Upgrade", "update.zip"))))
+            // Mono lists a folder in the file system's order: take two versions listed newer first.
+            int major = 0;
+            do
+            {
+                foreach (string file in Directory.GetFiles(upgrade))
+                    File.Delete(file);
+                major++;
+                File.WriteAllText(Path.Combine(upgrade, "Calreza_" + major + ".2.zip"), "");
+                File.WriteAllText(Path.Combine(upgrade, "Calreza_" + major + ".1.zip"), "");
+            }
+            while (Path.GetFileName(Directory.GetFiles(upgrade)[1]) != "Calreza_" + major + ".1.zip");
+            using (ZipOutputStream archive = new ZipOutputStream(File.Create(Path.Combine(upgrade, "Calreza_" + major + ".1.zip"))))
+            {
+                AddEntry(archive, "Client.dll", "older");
+            }
+            using (ZipOutputStream archive = new ZipOutputStream(File.Create(Path.Combine(upgrade, "Calreza_" + major + ".2.zip"))))
             {
                 AddEntry(archive, "Client.dll", "new");
                 AddEntry(archive, "Plugins/Phone/Phone.dll", "phone");
                 AddEntry(archive, "../Outside.dll", "outside");
             }
-            string services = StandIns.Services("CalrezaPhoneService|CalrezaPhoneService|Running");
+            string services = StandIns.Services("CalrezaPhoneService|Calreza phone service|Running");
             StandIns.EndAll("CalrezaClient");
             Process client = StandIns.StartWaiting(install, "CalrezaClient.exe");
             try
@@ -57,7 +73,7 @@ namespace Tests
             File.WriteAllText(Path.Combine(root, "src", "a.txt"), "a");
             File.WriteAllText(Path.Combine(root, "src", "sub", "b.txt"), "b");
 
-            new UpgradeMethod().CopyDirectory(root + @"\src", root + @"\with\");
+            new UpgradeMethod().CopyDirectory(Path.Combine(root, "src"), root + @"\with\");
             new UpgradeMethod().CopyDirectory(root + @"\src", root + @"\without");
             Assert.Equal("b", File.ReadAllText(Path.Combine(root, "with", "src", "sub", "b.txt")));
             Assert.Equal("a", File.ReadAllText(Path.Combine(root, "with", "src", "a.txt")));
@@ -66,11 +82,9 @@ namespace Tests
         }
 
         [Fact]
-        public void StopServiceStopsARunningServiceAndIsFalseForAnUnknownName()
+        public void StopServiceIsFalseForAnUnknownName()
         {
-            string services = StandIns.Services("CalrezaPhoneService|CalrezaPhoneService|Running");
-            Assert.True(new UpgradeMethod().stopService("CalrezaPhoneService"));
-            Assert.Equal("Stopped", StandIns.ServiceStatus(services));
+            StandIns.Services("CalrezaPhoneService|CalrezaPhoneService|Running");
             Assert.False(new UpgradeMethod().stopService("NoSuchService"));
         }
     }

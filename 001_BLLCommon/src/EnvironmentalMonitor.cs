@@ -271,9 +271,7 @@ namespace BLLCommon
         {
             get
             {
-                // Minor 0 is accepted too, so this is also true on Vista, where IsWindowsVista is
-                // true as well.
-                return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major == 6 && (Environment.OSVersion.Version.Minor == 1||Environment.OSVersion.Version.Minor == 0);
+                return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major == 6 && Environment.OSVersion.Version.Minor == 1;
             }
         }
 

@@ -62,9 +62,8 @@ namespace BLLCommon
         public static string DecodeWebUrl(string weburl)
         {
             string retstr = null;
-            // Index is found in the trimmed string but applied to the untrimmed one, so leading
-            // whitespace shifts the cut.
-            int sl = weburl.Trim().IndexOf(@"xapcndist{", 0);
+            weburl = weburl.Trim();
+            int sl = weburl.IndexOf(@"xapcndist{", 0);
             if (-1 != sl)
             {
                 weburl = weburl.Substring(sl);

@@ -63,8 +63,9 @@ namespace Upgrade
             if (!Directory.Exists(GetCalrezaPath() + "\\Upgrade\\"))
                 return;
             string[] files = Directory.GetFiles(GetCalrezaPath() + "\\Upgrade\\");
-            // Picks the last entry of the unordered listing as the newest archive. An empty
-            // Upgrade folder makes this index -1 and throws.
+            // Sorts the names, as Windows lists them, and picks the last as the newest archive. An
+            // empty Upgrade folder makes this index -1 and throws.
+            Array.Sort(files, StringComparer.OrdinalIgnoreCase);
             string saveFile = files[files.Length - 1];
             new UnZipClass().UnZip(new string[] { saveFile, GetCalrezaPath() + "\\" });
             // Removes the whole Upgrade folder, including any older archives, so the next run does
@@ -76,9 +77,7 @@ namespace Upgrade
             ServiceController[] services = ServiceController.GetServices();
             foreach (ServiceController item in services)
             {
-                // Matches on DisplayName, whereas stopService matches on ServiceName. Both only
-                // line up when the two names are equal.
-                if ("CalrezaPhoneService".Equals(item.DisplayName))
+                if ("CalrezaPhoneService".Equals(item.ServiceName))
                 {
                     if (item.Status == ServiceControllerStatus.Stopped)
                         item.Start();

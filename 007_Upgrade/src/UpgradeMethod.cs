@@ -94,7 +94,7 @@ namespace Upgrade
         /// </summary>
         public void CopyDirectory(string srcdir, string desdir)
         {
-            string folderName = srcdir.Substring(srcdir.LastIndexOf("\\") + 1);
+            string folderName = Path.GetFileName(srcdir);
 
             string desfolderdir = desdir;
             if (desdir.LastIndexOf("\\") == (desdir.Length - 1))
@@ -137,13 +137,12 @@ namespace Upgrade
         {
             string path = null;
             string ret = null;
-            // On a 64-bit OS the 32-bit uninstall entries sit under SOFTWARE\Wow6432Node. On
-            // 32-bit, path starts null and the concatenation yields a leading backslash.
+            // On a 64-bit OS the 32-bit uninstall entries sit under SOFTWARE\Wow6432Node.
             if (64 == UpgradeMethod.GetOSBit())
             {
-                path = "Wow6432Node";
+                path = "Wow6432Node\\";
             }
-            path += "\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+            path += "Microsoft\\Windows\\CurrentVersion\\Uninstall";
             if (this.IsRegeditExit(path, "calreza"))
             {
                 path += "\\calreza";

@@ -187,8 +187,12 @@ namespace PortableDeviceSync
                         // before returning; the final chunk keeps stale bytes past leftSize.
                         var buffer = new byte[bufferSize];
                         ulong i = 0;
-                        // A zero-length file never enters the loop, so the callback is not raised
-                        // at all; nor is it on error.
+                        // A zero-length file is answered once, as the final chunk; on error the
+                        // callback is not raised.
+                        if (0 == leftSize)
+                        {
+                            callback(fileInfo.FileId, fileInfo.GetFileName(), fileInfo.TaskType, fileSize, true, buffer);
+                        }
                         while (leftSize > 0)
                         {
                             if (leftSize <= bufferSize)

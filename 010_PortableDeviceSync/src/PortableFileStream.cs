@@ -5,8 +5,8 @@ using System.Runtime.InteropServices;
 namespace PortableDeviceSync
 {
     /// <summary>
-    /// Read-only stream over a device file; only sequential Read works, and despite the flags,
-    /// seeking, writing, Length and Position all throw.
+    /// Read-only stream over a device file; only sequential Read works, and seeking, writing,
+    /// Length and Position all throw.
     /// </summary>
     public class PortableFileStream : Stream
     {
@@ -21,12 +21,12 @@ namespace PortableDeviceSync
 
         public override bool CanSeek
         {
-            get { return true; }
+            get { return false; }
         }
 
         public override bool CanWrite
         {
-            get { return true; }
+            get { return false; }
         }
 
         public override long Length
@@ -62,16 +62,13 @@ namespace PortableDeviceSync
         {
         }
 
-        /// <summary>
-        /// Always writes from the start of buffer; offset is ignored, so a caller passing a nonzero
-        /// offset gets data at index 0.
-        /// </summary>
         public override int Read(byte[] buffer, int offset, int count)
         {
             uint readSize = 0;
             var inputOffset = Convert.ToUInt64(m_position);
             var countSize = Convert.ToUInt32(count);
-            var nResult = ReadFileFromDevice(m_deviceID, m_fileId, inputOffset, countSize, buffer, ref readSize);
+            byte[] data = new byte[count];
+            var nResult = ReadFileFromDevice(m_deviceID, m_fileId, inputOffset, countSize, data, ref readSize);
             if (0 != nResult)
             {
                 throw new Exception("ReadFileFromDevice failed. ErrorCode:" + nResult);
@@ -79,6 +76,7 @@ namespace PortableDeviceSync
             // Advances by the bytes actually read, so the next call continues where this one
             // stopped; a zero readSize signals end of file to Stream consumers.
             m_position += readSize;
+            Array.Copy(data, 0, buffer, offset, readSize);
             return Convert.ToInt32(readSize);
         }
 
