@@ -7,11 +7,6 @@ namespace Microsoft.SmartDevice.ConnectivityQ
     /// </summary>
     public class AppNotInstalledException : Exception
     {
-        public AppNotInstalledException()
-            : base()
-        {
-        }
-
         public AppNotInstalledException(string message)
             : base(message)
         {

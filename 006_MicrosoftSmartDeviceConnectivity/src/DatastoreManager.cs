@@ -9,16 +9,10 @@ namespace Microsoft.SmartDevice.ConnectivityQ
     public class DatastoreManager
     {
         /// <summary>
-        /// The locale the datastore was opened for; the names come back as the datastore holds them.
-        /// </summary>
-        int mLocaleId;
-
-        /// <summary>
-        /// Opens the datastore for a locale id.
+        /// Opens the datastore for a locale id; the names come back as the datastore holds them.
         /// </summary>
         public DatastoreManager(int localeId)
         {
-            mLocaleId = localeId;
         }
 
         /// <summary>

@@ -326,7 +326,7 @@ namespace Microsoft.VisualStudio.DeviceConnectivity.Interop
             return ReadSettings(Record(productId));
         }
 
-        private void Unpack(string productId, string iconPath, string xapPath)
+        private void Unpack(string productId, string xapPath)
         {
             string install = Path.Combine(InstallFolder(productId), "Install");
             if (Directory.Exists(install))
@@ -334,7 +334,6 @@ namespace Microsoft.VisualStudio.DeviceConnectivity.Interop
                 Directory.Delete(install, true);
             }
             ZipFile.ExtractToDirectory(xapPath, install);
-            File.Copy(iconPath, Path.Combine(InstallFolder(productId), Path.GetFileName(iconPath)), true);
         }
 
         /// <summary>
@@ -358,11 +357,11 @@ namespace Microsoft.VisualStudio.DeviceConnectivity.Interop
                 // HRESULT_FROM_WIN32(ERROR_ALREADY_EXISTS)
                 throw Error("The application is already installed.", 0x800700B7);
             }
-            Unpack(productId, iconPath, xapPath);
+            Unpack(productId, xapPath);
             Directory.CreateDirectory(Local(string.Format(DataFolderFormat, new Guid(productId)) + @"\Data\IsolatedStore"));
             WriteSettings(Record(productId), new Dictionary<string, string>
             {
-                { "InstanceID", instanceId }, { "Genre", applicationGenre }, { "Type", DEBUG_APPLICATION.ToString() }, { "Running", "False" }
+                { "InstanceID", instanceId }, { "Type", DEBUG_APPLICATION.ToString() }, { "Running", "False" }
             });
         }
 
@@ -371,10 +370,8 @@ namespace Microsoft.VisualStudio.DeviceConnectivity.Interop
         /// </summary>
         public void UpdateApplication(string productId, string applicationGenre, string iconPath, string xapPath)
         {
-            Dictionary<string, string> record = ReadRecord(productId);
-            Unpack(productId, iconPath, xapPath);
-            record["Genre"] = applicationGenre;
-            WriteSettings(Record(productId), record);
+            ReadRecord(productId);
+            Unpack(productId, xapPath);
         }
 
         /// <summary>
@@ -391,20 +388,19 @@ namespace Microsoft.VisualStudio.DeviceConnectivity.Interop
             }
         }
 
-        private void SetRunning(string productId, bool running, string arguments)
+        private void SetRunning(string productId, bool running)
         {
             Dictionary<string, string> record = ReadRecord(productId);
             record["Running"] = running.ToString();
-            record["Arguments"] = arguments;
             WriteSettings(Record(productId), record);
         }
 
         /// <summary>
-        /// Records the application as running, with the arguments it was started with.
+        /// Records the application as running.
         /// </summary>
         public void LaunchApplication(string productId, string arguments)
         {
-            SetRunning(productId, true, arguments);
+            SetRunning(productId, true);
         }
 
         /// <summary>
@@ -420,7 +416,7 @@ namespace Microsoft.VisualStudio.DeviceConnectivity.Interop
         /// </summary>
         public void TerminateApplication(string productId)
         {
-            SetRunning(productId, false, null);
+            SetRunning(productId, false);
         }
 
         /// <summary>

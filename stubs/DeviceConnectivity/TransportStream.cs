@@ -19,10 +19,6 @@ namespace Microsoft.VisualStudio.DeviceConnectivity.Interop
         ConManServer.AgentProcess m_agent;
         Queue<byte> m_echo = new Queue<byte>();
         bool m_connected = true;
-        /// <summary>
-        /// Off, as a stream opens; nothing here turns it on.
-        /// </summary>
-        bool m_buffering;
 
         internal TransportStream(ConManServer.AgentProcess agent)
             : base(typeof(MarshalByRefObject))
@@ -97,7 +93,8 @@ namespace Microsoft.VisualStudio.DeviceConnectivity.Interop
                         m_connected = false;
                         break;
                     case "get_Buffering":
-                        result = m_buffering;
+                        // Off, as a stream opens; nothing here turns it on.
+                        result = false;
                         break;
                     default:
                         throw new NotSupportedException(call.MethodName);

@@ -15,9 +15,13 @@ namespace System.Management
         }
 
         /// <summary>
-        /// Raised for each event; never raised here.
+        /// Raised for each event; never raised here, so no handler is kept.
         /// </summary>
-        public event EventArrivedEventHandler EventArrived;
+        public event EventArrivedEventHandler EventArrived
+        {
+            add { }
+            remove { }
+        }
 
         /// <summary>
         /// Starts watching.

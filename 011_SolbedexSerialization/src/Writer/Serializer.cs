@@ -58,11 +58,11 @@ namespace Solbedex.Serialization.Writer
             {
                 write("null");
             }
-            else if (value is Json json)
+            else if (value is Json)
             {
                 write("{");
                 string comma = "";
-                foreach (KeyValuePair<string, object> entry in json)
+                foreach (KeyValuePair<string, object> entry in (Json)value)
                 {
                     write(comma);
                     WriteString(entry.Key, write);
@@ -72,8 +72,9 @@ namespace Solbedex.Serialization.Writer
                 }
                 write("}");
             }
-            else if (value is Varray varray)
+            else if (value is Varray)
             {
+                var varray = (Varray)value;
                 write("[");
                 for (int i = 0; i < varray.Count; i++)
                 {
@@ -82,11 +83,11 @@ namespace Solbedex.Serialization.Writer
                 }
                 write("]");
             }
-            else if (value is bool b) write(b ? "true" : "false");
+            else if (value is bool) write((bool)value ? "true" : "false");
             // The lexer keeps parsed numbers as text, so they come back here as strings and are
             // quoted like any other string.
             else if (value is string || value is char) WriteString(value.ToString(), write);
-            else if (value is DateTime time) WriteString(time.ToString("o", CultureInfo.InvariantCulture), write);
+            else if (value is DateTime) WriteString(((DateTime)value).ToString("o", CultureInfo.InvariantCulture), write);
             // "R" keeps every digit of a float or double; its exponent always carries a sign, as
             // the Reader requires.
             else if (value is double || value is float) write(((IFormattable)value).ToString("R", CultureInfo.InvariantCulture));
