@@ -24,15 +24,16 @@ namespace Tests
             string upgrade = Path.Combine(install, "Upgrade");
             Directory.CreateDirectory(upgrade);
             File.WriteAllText(Path.Combine(install, "Client.dll"), "old");
-            // Mono lists a folder in the file system's order: take two versions listed newer first.
+            // Mono lists a folder in the file system's order (by name hash, or by creation, either
+            // way round): take two versions listed newer first, made in turn in either order.
             int major = 0;
             do
             {
                 foreach (string file in Directory.GetFiles(upgrade))
                     File.Delete(file);
                 major++;
-                File.WriteAllText(Path.Combine(upgrade, "Calreza_" + major + ".2.zip"), "");
-                File.WriteAllText(Path.Combine(upgrade, "Calreza_" + major + ".1.zip"), "");
+                foreach (string minor in major % 2 == 1 ? new[] { ".2", ".1" } : new[] { ".1", ".2" })
+                    File.WriteAllText(Path.Combine(upgrade, "Calreza_" + major + minor + ".zip"), "");
             }
             while (Path.GetFileName(Directory.GetFiles(upgrade)[1]) != "Calreza_" + major + ".1.zip");
             using (ZipOutputStream archive = new ZipOutputStream(File.Create(Path.Combine(upgrade, "Calreza_" + major + ".1.zip"))))
