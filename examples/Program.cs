@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using Connect.Interface;
@@ -17,7 +16,7 @@ namespace Example
     /// </summary>
     class Program
     {
-        static void Main(string[] args)
+        static void Main()
         {
             // The phones of the datastore; the first that is not an emulator is connected.
             IDevice phone = null;

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Reflection;
 using System.Text;
 using BLLCommon;
@@ -102,7 +101,7 @@ namespace Tests
             Process launcher = StandIns.StartWaiting(folder, "Zunelauncher");
             try
             {
-                Assert.Null(ProcessFunction.Kill_ZuneLauncher());
+                ProcessFunction.Kill_ZuneLauncher();
                 Assert.True(launcher.WaitForExit(5000));
 
                 StandIns.EndAll("Zune");

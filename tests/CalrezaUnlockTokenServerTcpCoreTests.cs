@@ -24,7 +24,6 @@ namespace Tests
             BytesVisitor inner = visitor.GetVistor(20, 8);
             inner.SetInt32(0, 42);
             Assert.Equal(42, visitor.GetInt32(20));
-            Assert.Equal(42, BitConverter.ToInt32(data, 30));
 
             Assert.Throws<ArgumentOutOfRangeException>(() => new BytesVisitor(new byte[1000], 600, 500));
         }

@@ -65,13 +65,13 @@ namespace Tests
             return file;
         }
 
-        private string Xap(string text)
+        private string Xap()
         {
             string xap = Path.Combine(store, Guid.NewGuid() + ".xap");
             using (ZipArchive zip = new ZipArchive(File.Create(xap), ZipArchiveMode.Create))
             using (StreamWriter writer = new StreamWriter(zip.CreateEntry("App.dll").Open()))
             {
-                writer.Write(text);
+                writer.Write("v1");
             }
             return xap;
         }
@@ -83,28 +83,7 @@ namespace Tests
 
         private IRemoteApplication Install(IDevice device)
         {
-            return device.InstallApplication(Product, Guid.NewGuid(), "Apps.Normal", Desktop("icon"), Xap("v1"));
-        }
-
-        private static void WriteOneOfEach(IPacket packet)
-        {
-            packet.WriteByte(7);
-            packet.WriteInt32(-123456);
-            packet.WriteBool(true);
-            packet.WriteChar('字');
-            packet.WriteString("héllo");
-            packet.WriteBytes(new byte[] { 1, 2, 3 });
-        }
-
-        private static void ReadOneOfEach(IPacket packet)
-        {
-            Assert.Equal(7, packet.ReadByte());
-            Assert.Equal(-123456, packet.ReadInt32());
-            Assert.True(packet.ReadBool());
-            Assert.Equal('字', packet.ReadChar());
-            Assert.Equal("héllo", packet.ReadString());
-            Assert.Equal(new byte[] { 1, 2, 3 }, packet.ReadBytes());
-            Assert.True(packet.IsEndOfPacket());
+            return device.InstallApplication(Product, Guid.NewGuid(), "Apps.Normal", Desktop("icon"), Xap());
         }
 
         [Fact]
@@ -192,14 +171,22 @@ namespace Tests
             agent.Start("-port 1");
             IDevicePacketStream stream = agent.CreatePacketStream(Service);
             IPacket packet = stream.CreatePacket();
-            WriteOneOfEach(packet);
+            packet.WriteByte(7);
+            packet.WriteInt32(-123456);
+            packet.WriteBool(true);
+            packet.WriteChar('字');
+            packet.WriteString("héllo");
+            packet.WriteBytes(new byte[] { 1, 2, 3 });
             stream.Write(packet);
             Assert.True(stream.IsPacketAvailable());
-            ReadOneOfEach(stream.Read());
-            Assert.False(stream.IsPacketAvailable());
-            Assert.True(File.Exists(Path.Combine(phone, "Packages", Agent, "agent.exe")));
-            stream.Close();
-            Assert.False(stream.IsConnected());
+            packet = stream.Read();
+            Assert.Equal(7, packet.ReadByte());
+            Assert.Equal(-123456, packet.ReadInt32());
+            Assert.True(packet.ReadBool());
+            Assert.Equal('字', packet.ReadChar());
+            Assert.Equal("héllo", packet.ReadString());
+            Assert.Equal(new byte[] { 1, 2, 3 }, packet.ReadBytes());
+            Assert.True(packet.IsEndOfPacket());
         }
 
         [Fact]

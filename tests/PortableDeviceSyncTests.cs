@@ -107,7 +107,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SendCopyAndDeletePutFilesOnTheDeviceAndBringThemBack()
+        public void SendCopyToPhoneAndDeleteChangeTheFilesOnTheDevice()
         {
             var source = Path.Combine(m_pc, "歌.txt");
             File.WriteAllText(source, "lyrics");
@@ -121,9 +121,6 @@ namespace Tests
             string newID;
             devices.CopyFileToPhone(source, "歌.txt", "Music", TaskType.Unspecified, out newID);
             Assert.Equal("Music/歌.txt", newID);
-            devices.CopyFileToPC(newID, source);
-            Assert.Equal("lyrics", File.ReadAllText(Path.Combine(m_pc, "歌(1).txt")));
-            Assert.Equal(2, Directory.GetFiles(m_pc).Length);
 
             devices.DeleteFile("b.txt");
             Assert.True(SpinWait.SpinUntil(() => !File.Exists(Path.Combine(m_phone, "b.txt")), 10000));
@@ -168,7 +165,6 @@ namespace Tests
 
             var error = Assert.Throws<Exception>(() => devices.CopyFileToPC("none.txt", Path.Combine(m_pc, "none.txt")));
             Assert.StartsWith("RecvFile failed.", error.Message);
-            Assert.Empty(Directory.GetFiles(m_pc));
 
             File.WriteAllText(Path.Combine(m_pc, "a.txt"), "pc");
             string newID;

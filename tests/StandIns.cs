@@ -34,7 +34,7 @@ namespace Tests
     {
         /// <summary>
         /// Mono reads MONO_REGISTRY_PATH once, at the first registry use, so it is set as the
-        /// assembly loads: every test gets a registry of its own run.
+        /// assembly loads: each test run gets a registry of its own, shared by its tests.
         /// </summary>
         [ModuleInitializer]
         internal static void OwnRegistry()

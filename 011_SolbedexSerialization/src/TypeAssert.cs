@@ -16,7 +16,6 @@ namespace Solbedex.Serialization
         public static readonly Type TypeOfIList = typeof(IList);
         public static readonly Type TypeOfIDictionary = typeof(IDictionary);
         public static readonly Type TypeOfAliasAttribute = typeof(AliasAttribute);
-        public static readonly Type TypeOfString = typeof(string);
         public static readonly Type TypeOfBoolean = typeof(bool);
         public static readonly Type TypeOfSByte = typeof(sbyte);
         public static readonly Type TypeOfByte = typeof(byte);
@@ -32,7 +31,7 @@ namespace Solbedex.Serialization
         //基础类型：字符串与 Transfer.GetBaseObject 能从文本转换的类型。
         private static readonly Type[] s_BaseTypes =
         {
-            TypeOfString, TypeOfBoolean, TypeOfSByte, TypeOfByte, TypeOfUInt16, TypeOfInt16,
+            typeof(string), TypeOfBoolean, TypeOfSByte, TypeOfByte, TypeOfUInt16, TypeOfInt16,
             TypeOfUInt32, TypeOfInt32, TypeOfFloat, TypeOfDouble, TypeOfDecimal, TypeOfDateTime
         };
 

@@ -1,5 +1,5 @@
-// Stand-in for System.Management.ConnectionOptions (WMI, which Mono lacks): the stand-in needs no
-// credentials, so it holds nothing.
+// Stand-in for System.Management.ConnectionOptions (WMI, which Mono does not implement): the stand-
+// in needs no credentials, so it holds nothing.
 namespace System.Management
 {
     /// <summary>

@@ -1,5 +1,6 @@
-// Stand-in for System.Management.EventArrivedEventArgs (WMI, which Mono lacks): the event instance
-// and the watcher's context. The stand-in's watcher raises no events, so none is made here.
+// Stand-in for System.Management.EventArrivedEventArgs (WMI, which Mono does not implement): the
+// event instance and the watcher's context. The stand-in's watcher raises no events, so none is
+// made here.
 namespace System.Management
 {
     /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for System.Management.EventArrivedEventHandler (WMI, which Mono lacks).
+// Stand-in for System.Management.EventArrivedEventHandler (WMI, which Mono does not implement).
 namespace System.Management
 {
     /// <summary>

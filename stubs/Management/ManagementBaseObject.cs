@@ -1,5 +1,5 @@
-// Stand-in for System.Management.ManagementBaseObject (WMI, which Mono lacks): one instance of a
-// class, with the properties read from the stand-in's data file.
+// Stand-in for System.Management.ManagementBaseObject (WMI, which Mono does not implement): one
+// instance of a class, with the properties read from the stand-in's data file.
 using System.Text;
 
 namespace System.Management

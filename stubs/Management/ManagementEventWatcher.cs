@@ -1,5 +1,5 @@
-// Stand-in for System.Management.ManagementEventWatcher (WMI, which Mono lacks): it starts and
-// stops, and no event arrives, since this machine has no WMI events to watch.
+// Stand-in for System.Management.ManagementEventWatcher (WMI, which Mono does not implement): it
+// starts and stops, and no event arrives, since this machine has no WMI events to watch.
 namespace System.Management
 {
     /// <summary>

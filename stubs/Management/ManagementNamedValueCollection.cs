@@ -1,5 +1,5 @@
-// Stand-in for System.Management.ManagementNamedValueCollection (WMI, which Mono lacks): named
-// context values.
+// Stand-in for System.Management.ManagementNamedValueCollection (WMI, which Mono does not
+// implement): named context values.
 using System.Collections.Specialized;
 
 namespace System.Management

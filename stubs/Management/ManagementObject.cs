@@ -1,5 +1,5 @@
-// Stand-in for System.Management.ManagementObject (WMI, which Mono lacks): an instance that a
-// ManagementObjectSearcher gives back.
+// Stand-in for System.Management.ManagementObject (WMI, which Mono does not implement): an instance
+// that a ManagementObjectSearcher gives back.
 namespace System.Management
 {
     /// <summary>

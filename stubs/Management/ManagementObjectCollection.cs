@@ -1,5 +1,5 @@
-// Stand-in for System.Management.ManagementObjectCollection (WMI, which Mono lacks): the instances
-// a query found.
+// Stand-in for System.Management.ManagementObjectCollection (WMI, which Mono does not implement):
+// the instances a query found.
 using System.Collections;
 using System.Collections.Generic;
 

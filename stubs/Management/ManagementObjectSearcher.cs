@@ -1,6 +1,6 @@
-// Stand-in for System.Management.ManagementObjectSearcher (WMI, which Mono lacks): runs a
-// "select ... from Class" query against the stand-in's data file (WMI_DATA_FILE). The scope is
-// always this machine.
+// Stand-in for System.Management.ManagementObjectSearcher (WMI, which Mono does not implement):
+// runs a "select ... from Class" query against the stand-in's data file (WMI_DATA_FILE). The scope
+// is always this machine.
 namespace System.Management
 {
     /// <summary>

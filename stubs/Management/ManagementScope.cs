@@ -1,5 +1,5 @@
-// Stand-in for System.Management.ManagementScope (WMI, which Mono lacks): the stand-in answers for
-// this machine only, so the path is not used.
+// Stand-in for System.Management.ManagementScope (WMI, which Mono does not implement): the stand-in
+// answers for this machine only, so the path is not used.
 namespace System.Management
 {
     /// <summary>

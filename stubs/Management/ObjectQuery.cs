@@ -1,4 +1,5 @@
-// Stand-in for System.Management.ObjectQuery (WMI, which Mono lacks): the text of a query.
+// Stand-in for System.Management.ObjectQuery (WMI, which Mono does not implement): the text of a
+// query.
 namespace System.Management
 {
     /// <summary>

@@ -1,4 +1,5 @@
-// Stand-in for System.Management.PropertyData (WMI, which Mono lacks): one property of an instance.
+// Stand-in for System.Management.PropertyData (WMI, which Mono does not implement): one property of
+// an instance.
 namespace System.Management
 {
     /// <summary>

@@ -1,5 +1,5 @@
-// Stand-in for System.Management.PropertyDataCollection (WMI, which Mono lacks): the properties of
-// one instance, named without regard to case as in WMI.
+// Stand-in for System.Management.PropertyDataCollection (WMI, which Mono does not implement): the
+// properties of one instance, named without regard to case as in WMI.
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 // Stand-in for the WMI repository: instances are read from the plain data file named by the
 // environment variable WMI_DATA_FILE. A line "[Class]" starts an instance of that class, each
-// "Name=Value" line after it gives one of its properties, and lines starting with '#' are notes.
+// "Name=Value" line after it gives one of its properties.
 // With no file every class has no instances.
 using System;
 using System.Collections.Generic;
@@ -34,7 +34,7 @@ namespace System.Management
             foreach (string raw in File.ReadAllLines(path))
             {
                 string line = raw.Trim();
-                if (line.Length == 0 || line.StartsWith("#"))
+                if (line.Length == 0)
                     continue;
                 if (line.StartsWith("[") && line.EndsWith("]"))
                 {

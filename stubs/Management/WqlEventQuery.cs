@@ -1,5 +1,5 @@
-// Stand-in for System.Management.WqlEventQuery (WMI, which Mono lacks): an event query and its
-// polling interval.
+// Stand-in for System.Management.WqlEventQuery (WMI, which Mono does not implement): an event query
+// and its polling interval.
 namespace System.Management
 {
     /// <summary>

@@ -1,6 +1,5 @@
 // Stand-in for a file's information in the portable-device layer: a file inside a device's folder,
 // its ID the path inside that folder.
-using System;
 using System.IO;
 
 namespace Portable

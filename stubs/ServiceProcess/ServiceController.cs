@@ -1,5 +1,5 @@
 // Stand-in for System.ServiceProcess.ServiceController (the Windows service manager, which Mono
-// lacks). The services are kept in the plain file named by the environment variable
+// does not implement). The services are kept in the plain file named by the environment variable
 // SERVICES_DATA_FILE, one a line: name, display name and status (Running or Stopped), split by
 // tabs. With no file there are no services. Start and Stop write the new status there, and refuse
 // as the service manager does: a service that is not there, starting a running service, stopping

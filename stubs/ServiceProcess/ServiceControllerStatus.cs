@@ -1,5 +1,6 @@
 // Stand-in for System.ServiceProcess.ServiceControllerStatus (the Windows service manager, which
-// Mono lacks): the states that the stand-in's services take, with the service manager's numbers.
+// Mono does not implement): the states that the stand-in's services take, with the service
+// manager's numbers.
 namespace System.ServiceProcess
 {
     /// <summary>

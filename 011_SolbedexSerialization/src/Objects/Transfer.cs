@@ -437,14 +437,8 @@ namespace Solbedex.Serialization.Objects
         /// <param name="value">属性的值。</param>
         private static void AddJsonProperty(Json json, IField field, object value)
         {
-            // An alias, when present, replaces the field name as the property key, and a property's
-            // backing field is keyed by the property name, as TypeMemberCache looks them up.
-            if (null != field.Alias)
-                json.AddPorperty(field.Alias.Alias, value);
-            else if (field.Name[0] == '<')
-                json.AddPorperty(field.Name.Substring(1, field.Name.IndexOf('>') - 1), value);
-            else
-                json.AddPorperty(field.Name, value);
+            // The key is the one TypeMemberCache looks the member up by.
+            json.AddPorperty(TypeMemberCache.GetKey(field), value);
         }
 
         #endregion

@@ -170,15 +170,7 @@ namespace Solbedex.Serialization.Reflections
             if (!GlobalTypeCache.Instance.IsExistsType(field.FieldType))
                 if (!TypeAssert.IsBaseType(field.FieldType))
                     GlobalTypeCache.Instance.AddTypeCache(new TypeMemberCache(field.FieldType));
-            // Key choice: an alias wins. A name like "<Total>k__BackingField" is keyed as "Total".
-            // Otherwise the field name is used as is.
-            string key = null;
-            if (null != fldAccess.Alias)
-                key = fldAccess.Alias.Alias;
-            else if (fldAccess.Name[0] == '<')
-                key = fldAccess.Name.Substring(1, fldAccess.Name.IndexOf('>') - 1);
-            else
-                key = fldAccess.Name;
+            string key = GetKey(fldAccess);
             var index = key.GetHashCode();
             // Two fields resolving to the same key, such as an alias equal to another field's
             // name, fail the whole build.
@@ -208,6 +200,21 @@ namespace Solbedex.Serialization.Reflections
             else if (TypeAssert.IsBaseType(type))
                 return true;
             return false;
+        }
+
+        /// <summary>
+        /// 取得成员在 <see cref="Objects.Json"/> 中的键。
+        /// </summary>
+        /// <param name="field">类型成员对象的引用。</param>
+        internal static string GetKey(IField field)
+        {
+            // Key choice: an alias wins. A name like "<Total>k__BackingField" is keyed as "Total".
+            // Otherwise the field name is used as is.
+            if (null != field.Alias)
+                return field.Alias.Alias;
+            if (field.Name[0] == '<')
+                return field.Name.Substring(1, field.Name.IndexOf('>') - 1);
+            return field.Name;
         }
 
         #region IEnumerable

@@ -8,7 +8,7 @@ using Solbedex.Serialization.Objects;
 namespace Solbedex.Serialization.Writer
 {
     /// <summary>
-    /// 将 <see cref="Json"/> 与 <see cref="Varray"/> 写为文本，写出的文本可由 Lexer 读回相同的值。
+    /// 将 <see cref="Json"/> 与 <see cref="Varray"/> 写为文本，写出的文本可由 Lexer 读回。
     /// </summary>
     public static class Serializer
     {

@@ -1,7 +1,6 @@
 namespace Solbedex.Serialization.Document.Contents
 {
     using System.IO;
-    using System.Text;
 
     /// <summary>
     /// 表示流中的文档内容。
@@ -15,7 +14,7 @@ namespace Solbedex.Serialization.Document.Contents
         public StreamContent(Stream stream)
             // The reader steps back over what it has read, so the text is read whole; the stream
             // is left open for the caller.
-            : base(new StreamReader(stream, Encoding.UTF8, true).ReadToEnd())
+            : base(new StreamReader(stream).ReadToEnd())
         {
         }
     }
