@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Text;
 using BLLCommon;
@@ -30,10 +31,10 @@ namespace Tests
                 || EnvironmentalMonitor.CheckWp8SdkImage() || EnvironmentalMonitor.CheckWp7Sdk() || EnvironmentalMonitor.CheckFullSdk());
 
             SetKey(@"Microsoft\NET Framework Setup\NDP\v4.0.30319\Full", "InstallPath", typeof(BLLCommonTests).Assembly.Location);
-            SetKey(@"Microsoft\NET Framework Setup\NDP\v4\Full", "Version", "4.5.50709");
+            SetKey(@"Microsoft\NET Framework Setup\NDP\v4\Full", "Version", "4.8.03752");
             SetKey(@"Microsoft\Microsoft SDKs\Windows Phone\v8.0\Base Assemblies\Microsoft.Phone", null, null);
-            SetKey(@"Microsoft\Microsoft SDKs\Windows\v8.0\WinSDK-CPP-x86\SDK Package File", null, null);
-            SetKey(@"Microsoft\Microsoft SDKs\Windows\v8.0\ProductVersion", null, null);
+            SetKey(@"Microsoft\Microsoft SDKs\Windows Phone\v7.1", "SDK Package File", "sdk.msi");
+            SetKey(@"Microsoft\Microsoft SDKs\Windows\v8.0", "ProductVersion", "8.0.50727");
             Assert.True(EnvironmentalMonitor.CheckNetFramwork4());
             Assert.True(EnvironmentalMonitor.CheckNetFramwork45());
             Assert.True(EnvironmentalMonitor.CheckWp8Sdk());
@@ -86,7 +87,7 @@ namespace Tests
             using (RegistryKey key = Registry.ClassesRoot.OpenSubKey("CalrezaDistributer"))
             {
                 Assert.Equal("", key.GetValue("URL Protocol"));
-                Assert.Equal("\"" + Environment.GetEnvironmentVariable("Temp") + "\\calrezaClient.exe\" \"%1\"", key.OpenSubKey(@"shell\open\command").GetValue(""));
+                Assert.Equal("\"" + Path.Combine(StandIns.BaseDirectory, "calrezaClient.exe") + "\" \"%1\"", key.OpenSubKey(@"shell\open\command").GetValue(""));
             }
 
             string share = Convert.ToBase64String(Encoding.UTF8.GetBytes(@"C:\共享\apps"));
@@ -123,10 +124,23 @@ namespace Tests
         public void ServiceIsStoppedAndStartedInTheServiceManager()
         {
             string services = StandIns.Services("CalrezaPhoneService|Calreza phone service|Running");
-            ServiceCommon.StopService("CalrezaPhoneService");
-            Assert.Equal("Stopped", StandIns.ServiceStatus(services));
-            ServiceCommon.StartService("CalrezaPhoneService");
-            Assert.Equal("Running", StandIns.ServiceStatus(services));
+            // Each call is asked once and waits for the state: a refused second call is traced.
+            StringWriter traced = new StringWriter();
+            TextWriterTraceListener listener = new TextWriterTraceListener(traced);
+            Trace.Listeners.Add(listener);
+            try
+            {
+                ServiceCommon.StopService("CalrezaPhoneService");
+                Assert.Equal("Stopped", StandIns.ServiceStatus(services));
+                ServiceCommon.StartService("CalrezaPhoneService");
+                Assert.Equal("Running", StandIns.ServiceStatus(services));
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+            }
+            listener.Flush();
+            Assert.Equal("", traced.ToString());
         }
     }
 }

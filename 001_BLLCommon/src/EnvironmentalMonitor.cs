@@ -79,6 +79,7 @@ namespace BLLCommon
             if (check_NET != null)
             {
                 object obj = check_NET.GetValue("InstallPath");
+                check_NET.Close();
                 if (obj == null)
                     return false;
                 string strPath = Convert.ToString(obj);
@@ -115,16 +116,17 @@ namespace BLLCommon
             }
             if (check_NET != null)
             {
-                // Version is a dotted string; only the second part is compared, so "4.5.50709"
-                // passes and "4.0.30319" does not.
+                // Version is a dotted string whose second part must be 5 or more, so "4.5.50709"
+                // and the 4.6 to 4.8 that replace 4.5 pass, and "4.0.30319" does not.
                 object obj = check_NET.GetValue("Version");
+                check_NET.Close();
                 if (obj == null)
                     return false;
                 string version = Convert.ToString(obj);
                 string[] versionstr = version.Split('.');
                 // A Version value with no dot makes versionstr[1] throw IndexOutOfRangeException,
                 // which is not caught here.
-                if ("5".Equals(versionstr[1]))
+                if (Convert.ToInt32(versionstr[1]) >= 5)
                 {
                     return true;
                 }
@@ -151,6 +153,7 @@ namespace BLLCommon
             RegistryKey check_NET = Registry.LocalMachine.OpenSubKey(tempStr);
             if (check_NET != null)
             {
+                check_NET.Close();
                 return true;
             }
             return false;
@@ -175,6 +178,7 @@ namespace BLLCommon
             RegistryKey check_NET = Registry.LocalMachine.OpenSubKey(tempStr);
             if (check_NET != null)
             {
+                check_NET.Close();
                 return true;
             }
             return false;
@@ -191,24 +195,20 @@ namespace BLLCommon
             {
                 tempStr = tempStr + @"Wow6432Node\";
             }
-            // Each of the three names below is appended as a subkey, and any one of them existing
-            // is enough.
-            tempStr = tempStr + @"Microsoft\Microsoft SDKs\Windows\v8.0\WinSDK-CPP-x86\";
+            // The phone SDK's key, as in CheckWp8Sdk; the three names below are values of it, and
+            // any one of them present is enough.
+            tempStr = tempStr + @"Microsoft\Microsoft SDKs\Windows Phone\v7.1\";
 
             string CPP_x86 = @"InstallationFolder";
             string CSharp_x86 = @"SDK Package File";
             string Cpp_x64 = @"SDK Package File (x64)";
 
-            string KeyPath_CPP_x86 = tempStr + CPP_x86;
-            string KeyPath_CSharp_x86 = tempStr + CSharp_x86;
-            string KeyPath_Cpp_x64 = tempStr + Cpp_x64;
-
-            RegistryKey check_NET_CPP = Registry.LocalMachine.OpenSubKey(KeyPath_CPP_x86);
-            RegistryKey check_NET_CSharp = Registry.LocalMachine.OpenSubKey(KeyPath_CSharp_x86);
-            RegistryKey check_NET_x64 = Registry.LocalMachine.OpenSubKey(KeyPath_Cpp_x64);
-            if (check_NET_CPP != null || check_NET_CSharp != null || check_NET_x64 != null)
+            using (RegistryKey check_NET = Registry.LocalMachine.OpenSubKey(tempStr))
             {
-                return true;
+                if (check_NET != null && (check_NET.GetValue(CPP_x86) != null || check_NET.GetValue(CSharp_x86) != null || check_NET.GetValue(Cpp_x64) != null))
+                {
+                    return true;
+                }
             }
             return false;
         }
@@ -225,19 +225,16 @@ namespace BLLCommon
             }
             tempStr = tempStr + @"Microsoft\Microsoft SDKs\Windows\v8.0\";
 
-            // Both names are opened as subkeys under v8.0, not read as values of it.
+            // Both names are values of the v8.0 key; either one present is enough.
             string CPP_C = @"InstallationFolder";
             string CSharp_C = @"ProductVersion";
 
-            string KeyPath_CPP_x86 = tempStr + CPP_C;
-            string KeyPath_CSharp_x86 = tempStr + CSharp_C;
-
-
-            RegistryKey check_NET_CPP = Registry.LocalMachine.OpenSubKey(KeyPath_CPP_x86);
-            RegistryKey check_NET_CSharp = Registry.LocalMachine.OpenSubKey(KeyPath_CSharp_x86);
-            if (check_NET_CPP != null || check_NET_CSharp != null)
+            using (RegistryKey check_NET = Registry.LocalMachine.OpenSubKey(tempStr))
             {
-                return true;
+                if (check_NET != null && (check_NET.GetValue(CPP_C) != null || check_NET.GetValue(CSharp_C) != null))
+                {
+                    return true;
+                }
             }
             return false;
         }

@@ -23,9 +23,16 @@ namespace BLLCommon
             System.Diagnostics.FileVersionInfo ver;
             foreach (System.Diagnostics.Process p in mproc)
             {
-                // MainModule can throw for processes of another bitness or under access limits;
-                // nothing catches it here.
-                ver = p.MainModule.FileVersionInfo;
+                // MainModule throws for processes of another bitness or under access limits; such
+                // a process is skipped.
+                try
+                {
+                    ver = p.MainModule.FileVersionInfo;
+                }
+                catch
+                {
+                    continue;
+                }
                 // A same-named process counts only if its description, product name and internal
                 // name all match too.
                 if (ver.FileDescription == clientName && ver.ProductName == clientName && ver.InternalName == InternalName && p.Id != Self.Id)
@@ -70,9 +77,10 @@ namespace BLLCommon
                 retstate = true;
                 try
                 {
-                    // A graceful close is tried first; Kill runs only if CloseMainWindow throws,
-                    // not when it returns false.
-                    process.CloseMainWindow();
+                    // A graceful close is tried first; Kill runs when CloseMainWindow throws or
+                    // finds no main window to close.
+                    if (!process.CloseMainWindow())
+                        process.Kill();
                 }
                 catch 
                 {

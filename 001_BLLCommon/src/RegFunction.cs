@@ -45,9 +45,12 @@ namespace BLLCommon
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode)]
         private static extern int RegOpenKeyEx(IntPtr hKey, string subKey, uint ulOptions, int samDesired, out IntPtr hkResult);
 
+        [DllImport("advapi32.dll")]
+        private static extern int RegCloseKey(IntPtr hKey);
+
         /// <summary>
-        /// Only reports whether the key can be opened; the handle returned by RegOpenKeyEx is not
-        /// handed back. Throws when the parent key has no handle.
+        /// Only reports whether the key can be opened; the handle returned by RegOpenKeyEx is
+        /// closed, not handed back. Throws when the parent key has no handle.
         /// </summary>
         public static bool OpenSubKey(RegistryKey pParentKey, string pSubKeyName, bool pWriteable, eRegWow64Options pOptions)
         {
@@ -63,7 +66,7 @@ namespace BLLCommon
             int lResult = RegOpenKeyEx(GetRegistryKeyHandle(pParentKey), pSubKeyName, 0, (int)samDesired | (int)pOptions, out hkResult);
             if (lResult != 0)
                 return false;
-
+            RegCloseKey(hkResult);
             return true;
         }
 
@@ -112,10 +115,12 @@ namespace BLLCommon
             RegistryKey reg = Registry.LocalMachine;
             RegistryKey aimdir = reg.OpenSubKey(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(2010), true);
             RegistryKey couldAssetKey = aimdir.OpenSubKey(regpath, true);
+            aimdir.Close();
             if (couldAssetKey == null)
                 return exit;
 
             sub = couldAssetKey.GetSubKeyNames();
+            couldAssetKey.Close();
             foreach (string keyName in sub)
             {
                 // The comparison is ordinal and case-sensitive.

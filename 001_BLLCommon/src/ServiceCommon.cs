@@ -16,13 +16,17 @@ namespace BLLCommon
         {
             try
             {
-                ServiceController service = new ServiceController(serviceName);
-                // Status is cached by ServiceController and is not refreshed inside the loop, so a
-                // running service gets Stop called repeatedly until it throws; the exception is
-                // only traced.
-                while (service.Status == ServiceControllerStatus.Running)
-                    service.Stop();
-                service.Refresh();
+                using (ServiceController service = new ServiceController(serviceName))
+                {
+                    // Stop is asked once, then the status is read anew until the service has
+                    // stopped; a service still not stopped after 30 seconds is traced below.
+                    if (service.Status == ServiceControllerStatus.Running)
+                    {
+                        service.Stop();
+                        service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
+                    }
+                    service.Refresh();
+                }
             }
             catch (Exception ex)
             {
@@ -38,12 +42,16 @@ namespace BLLCommon
         {
             try
             {
-                ServiceController service = new ServiceController(serviceName);
-                // Same cached-status loop as StopService: Start repeats until it throws or the
-                // snapshot changes.
-                while (service.Status != ServiceControllerStatus.Running)
-                    service.Start();
-                service.Refresh();
+                using (ServiceController service = new ServiceController(serviceName))
+                {
+                    // A stopped service is started once and a pending one only waited for; one
+                    // that fails to start, or is still not running after 30 seconds, is traced
+                    // below.
+                    if (service.Status == ServiceControllerStatus.Stopped)
+                        service.Start();
+                    service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
+                    service.Refresh();
+                }
             }
             catch (Exception ex)
             {

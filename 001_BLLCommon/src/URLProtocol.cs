@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Text;
 using Microsoft.Win32;
 
@@ -26,9 +27,10 @@ namespace BLLCommon
                     RegistryKey ShellKey = TopKey.CreateSubKey(@"shell");
                     RegistryKey OpenKey = ShellKey.CreateSubKey(@"open");
                     RegistryKey CommandKey = OpenKey.CreateSubKey(@"command");
-                    string temppath = Environment.GetEnvironmentVariable("Temp");
-                    string retpath = temppath + @"\calrezaClient.exe";
-                    // Command line is "<Temp>\calrezaClient.exe" "%1"; the quotes keep paths and
+                    // The client in the program's own folder, not in the user-writable temp folder,
+                    // where any program could put a file of that name.
+                    string retpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "calrezaClient.exe");
+                    // Command line is "<folder>\calrezaClient.exe" "%1"; the quotes keep paths and
                     // links with spaces as single arguments.
                     CommandKey.SetValue("", @"""" + retpath + @""" ""%1""");
                 }

@@ -5,6 +5,7 @@
 // as the service manager does: a service that is not there, starting a running service, stopping
 // a stopped one. As in the framework, Status is read once and kept until Refresh.
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 
@@ -13,7 +14,7 @@ namespace System.ServiceProcess
     /// <summary>
     /// A service, to read its state and to start or stop it.
     /// </summary>
-    public class ServiceController
+    public class ServiceController : IDisposable
     {
         private readonly string _name;
         private string _displayName;
@@ -100,12 +101,30 @@ namespace System.ServiceProcess
         /// </summary>
         public void WaitForStatus(ServiceControllerStatus desiredStatus)
         {
+            WaitForStatus(desiredStatus, TimeSpan.MaxValue);
+        }
+
+        /// <summary>
+        /// Waits until the service is in this state; throws when the time runs out first.
+        /// </summary>
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
             Refresh();
             while (Status != desiredStatus)
             {
+                if (watch.Elapsed > timeout)
+                    throw new TimeoutException("Time out has expired and the operation has not been completed.");
                 Thread.Sleep(250);
                 Refresh();
             }
+        }
+
+        /// <summary>
+        /// Nothing is held open here: the file is read and written whole at each call.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         private void Change(ServiceControllerStatus status, string refusal)
