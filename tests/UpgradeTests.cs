@@ -59,6 +59,12 @@ namespace Tests
                 Assert.False(Directory.Exists(Path.Combine(install, "Upgrade")));
                 Assert.Equal("Running", StandIns.ServiceStatus(services));
                 Assert.Single(StandIns.Running("CalrezaClient", install));
+
+                // An empty Upgrade folder has nothing to unpack: service and client start again.
+                Directory.CreateDirectory(upgrade);
+                StandIns.Run("Upgrade.exe", install);
+                Assert.Equal("Running", StandIns.ServiceStatus(services));
+                Assert.Single(StandIns.Running("CalrezaClient", install));
             }
             finally
             {

@@ -64,7 +64,9 @@ namespace Upgrade
                 return;
             string[] files = Directory.GetFiles(GetCalrezaPath() + "\\Upgrade\\");
             // Sorts the names, as Windows lists them, and picks the last as the newest archive. An
-            // empty Upgrade folder makes this index -1 and throws.
+            // empty Upgrade folder has nothing to unpack, so service and client just restart.
+            if (files.Length == 0)
+                return;
             Array.Sort(files, StringComparer.OrdinalIgnoreCase);
             string saveFile = files[files.Length - 1];
             new UnZipClass().UnZip(new string[] { saveFile, GetCalrezaPath() + "\\" });

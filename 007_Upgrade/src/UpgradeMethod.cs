@@ -187,7 +187,9 @@ namespace Upgrade
             RegistryKey LM = Registry.LocalMachine;
             RegistryKey _parentKEY = LM.OpenSubKey("SOFTWARE", true);
             RegistryKey _currentKEY = _parentKEY.OpenSubKey(regpath, true);
+            _parentKEY.Close();
             string[] _subkeyname = _currentKEY.GetSubKeyNames();
+            _currentKEY.Close();
             foreach (string key in _subkeyname)
             {
                 if (key == name)
