@@ -4,9 +4,9 @@ using System.Runtime.InteropServices;
 namespace PortableDeviceSync
 {
     /// <summary>
-    /// Fields marshal in declaration order; the first is a fixed 256-byte array.
+    /// Fields marshal in declaration order, as a struct's do; the first is a fixed 256-byte array.
     /// </summary>
-    public class FileStruct
+    public struct FileStruct
     {
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
         public byte[] a;
