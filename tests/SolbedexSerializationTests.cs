@@ -43,6 +43,14 @@ namespace Tests
             public NoDefault(int value) { Value = value; }
         }
 
+        public class Wide
+        {
+            public static int Made;
+            public long Big;
+            public ulong Huge;
+            public object Any;
+        }
+
         public class Clash
         {
             public int id;
@@ -116,6 +124,13 @@ namespace Tests
             Assert.Equal(new[] { 7 }, back.Child.Codes);
             Assert.Equal("c", back.Caption);
 
+            // 64-bit fields, an object field by its value, and no static field.
+            json = Transfer.ToJson(new Wide { Big = -9000000000, Huge = 9000000000, Any = 5 });
+            Assert.Equal(5, json["Any"]);
+            Assert.False(json.ExistsPorperty("Made"));
+            var wide = Json.Parse(json.ToString()).ToObject<Wide>();
+            Assert.Equal((-9000000000L, 9000000000UL, "5"), (wide.Big, wide.Huge, wide.Any));
+
             var varray = Varray.Parse("[1, -2, 0x10]");
             Assert.Equal(new List<int> { 1, -2, 16 }, varray.ToObject<List<int>>());
 
@@ -144,6 +159,7 @@ namespace Tests
 
             Fails("[1];");
             Fails("{\"a\": 1,}");
+            Fails("{\"a\": ,}");
             Fails("1");
             Assert.Contains("'}'", Fails("{\"a\": 1").Message);
             Assert.Contains("']'", Fails("[1,").Message);

@@ -23,6 +23,8 @@ namespace Solbedex.Serialization
         public static readonly Type TypeOfInt16 = typeof(short);
         public static readonly Type TypeOfUInt32 = typeof(uint);
         public static readonly Type TypeOfInt32 = typeof(int);
+        public static readonly Type TypeOfUInt64 = typeof(ulong);
+        public static readonly Type TypeOfInt64 = typeof(long);
         public static readonly Type TypeOfFloat = typeof(float);
         public static readonly Type TypeOfDouble = typeof(double);
         public static readonly Type TypeOfDecimal = typeof(decimal);
@@ -32,7 +34,8 @@ namespace Solbedex.Serialization
         private static readonly Type[] s_BaseTypes =
         {
             typeof(string), TypeOfBoolean, TypeOfSByte, TypeOfByte, TypeOfUInt16, TypeOfInt16,
-            TypeOfUInt32, TypeOfInt32, TypeOfFloat, TypeOfDouble, TypeOfDecimal, TypeOfDateTime
+            TypeOfUInt32, TypeOfInt32, TypeOfUInt64, TypeOfInt64, TypeOfFloat, TypeOfDouble,
+            TypeOfDecimal, TypeOfDateTime
         };
 
         //是否为基础类型。

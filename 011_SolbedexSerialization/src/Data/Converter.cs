@@ -18,6 +18,8 @@ namespace Solbedex.Serialization.Data
         public static short GetInt16(string value) => checked((short)GetInteger(value));
         public static uint GetUInt32(string value) => checked((uint)GetInteger(value));
         public static int GetInt32(string value) => checked((int)GetInteger(value));
+        public static ulong GetUInt64(string value) => checked((ulong)GetInteger(value));
+        public static long GetInt64(string value) => GetInteger(value);
         public static float GetFloat(string value) => float.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture);
         public static double GetDouble(string value) => double.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture);
         public static decimal GetDecimal(string value) => decimal.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture);

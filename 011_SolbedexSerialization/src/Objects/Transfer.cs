@@ -121,17 +121,17 @@ namespace Solbedex.Serialization.Objects
             var tcache = GetTypeCache(objType);
             foreach (var access in tcache)
             {
-                // Each field is dispatched by its declared type, whereas dictionary entries and
-                // list items are dispatched by their runtime type.
+                // Each field is dispatched by its value's runtime type, as dictionary entries and
+                // list items are, so a field declared as object keeps a number, text or list.
                 var value = access.DoGet(obj);
                 // Null field values are kept as null properties whatever the field type.
                 if (value == null)
                     AddJsonProperty(json, access, value);
-                else if (TypeAssert.IsBaseType(access.Type))
+                else if (TypeAssert.IsBaseType(value.GetType()))
                     AddJsonProperty(json, access, value);
-                else if (TypeAssert.TypeOfIList.IsAssignableFrom(access.Type))
+                else if (TypeAssert.TypeOfIList.IsAssignableFrom(value.GetType()))
                     AddJsonProperty(json, access, GetVarray(value as IList));
-                else if (TypeAssert.TypeOfIDictionary.IsAssignableFrom(access.Type))
+                else if (TypeAssert.TypeOfIDictionary.IsAssignableFrom(value.GetType()))
                     AddJsonProperty(json, access, GetJson(value as IDictionary));
                 else
                     AddJsonProperty(json, access, GetJson(value));
@@ -259,6 +259,10 @@ namespace Solbedex.Serialization.Objects
                 return Data.Converter.GetUInt32(value);
             if (type == TypeAssert.TypeOfInt32)
                 return Data.Converter.GetInt32(value);
+            if (type == TypeAssert.TypeOfUInt64)
+                return Data.Converter.GetUInt64(value);
+            if (type == TypeAssert.TypeOfInt64)
+                return Data.Converter.GetInt64(value);
             if (type == TypeAssert.TypeOfFloat)
                 return Data.Converter.GetFloat(value);
             if (type == TypeAssert.TypeOfDouble)

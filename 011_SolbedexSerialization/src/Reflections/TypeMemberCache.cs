@@ -119,7 +119,7 @@ namespace Solbedex.Serialization.Reflections
             // The constructor is resolved first, so a type without a public parameterless
             // constructor fails even if it has no fields.
             BuildCtorAccess();
-            var ary = m_Type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            var ary = m_Type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
             // A type with no fields is never added to the global cache.
             if (ary.Length == 0)
                 return;

@@ -69,11 +69,16 @@ namespace Solbedex.Serialization.Document.Contents
         /// <summary>
         /// 更新计数器以反映倒退指针一个字符。
         /// </summary>
-        /// <param name="ch">要倒退指针的目标字符。</param>
+        /// <param name="ch">指针倒退前所在的字符。</param>
         protected virtual void StepbackPosition(char ch)
         {
+            // Undoes GoforwardPosition for the character being left: back over a '\n' returns to
+            // the end of the line before it.
             if (ch == '\n')
-                Row = 1;
+            {
+                Line -= 1;
+                Row = LastEndLine.Row;
+            }
             else if (ch != '\r' && !EOF)
                 Row -= 1;
         }

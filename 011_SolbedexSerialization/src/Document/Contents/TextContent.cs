@@ -79,10 +79,11 @@ namespace Solbedex.Serialization.Document.Contents
             // text.
             if (m_Pointer == 0)
                 throw new DocumentException("达到流的起点，无法继续后退。");
+            // Counters are updated before the pointer moves, so EOF inside StepbackPosition reflects
+            // the position being left.
+            StepbackPosition(GetCurrentChar());
             --m_Pointer;
-            char ch = GetCurrentChar();
-            StepbackPosition(ch);
-            return ch;
+            return GetCurrentChar();
         }
     }
 }

@@ -125,13 +125,19 @@ namespace Solbedex.Serialization.Document.Syntax
             finally
             {
                 // LastResult is set before the handler runs so the handler sees the outcome.
-                // IsBusy is cleared only after the handler returns, so a handler cannot start
-                // another parse or change the content.
+                // IsBusy is cleared only after the handler returns or throws, so a handler cannot
+                // start another parse or change the content.
                 m_LastResult = (null == m_LastError);
                 var handler = Completed;
-                if (handler != null)
-                    handler(this, new ParseEventArgs(this, value, m_LastError, m_LastFormat));
-                m_IsBusy = false;
+                try
+                {
+                    if (handler != null)
+                        handler(this, new ParseEventArgs(this, value, m_LastError, m_LastFormat));
+                }
+                finally
+                {
+                    m_IsBusy = false;
+                }
             }
             // Null means either an empty document (success, format None) or a failed parse;
             // LastResult tells them apart.
@@ -221,14 +227,17 @@ namespace Solbedex.Serialization.Document.Syntax
                             // yields the separator.
                             case Reserved.Brace_L: json.AddPorperty(key, ParseJson()); break;
                             case Reserved.Bracket_L: json.AddPorperty(key, ParseArray()); break;
+                            default: throw Fault.Unexpected(token);
                         }
                         token = m_Reader.Read();
                         if (token.Sign == Reserved.Brace_R)
                             return json;
                         // After a comma the next token must be a key, so '{"a":1,}' fails when '}'
-                        // reaches the default case.
+                        // reaches the default case. Without one, only the end of input may follow.
                         if (token.Sign == Reserved.Comma)
                             token = m_Reader.Read();
+                        else if (token.Sign != Reserved.None)
+                            throw Fault.UnexpectedMissing(',', token);
                         continue;
                     default: throw Fault.Unexpected(token);
                 }
