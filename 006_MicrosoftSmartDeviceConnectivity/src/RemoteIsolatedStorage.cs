@@ -309,9 +309,7 @@ namespace Microsoft.SmartDevice.ConnectivityQ
         /// </exception>
         public void CreateDirectory(string targetDeviceDirPath)
         {
-            // The null check runs on the already joined path, which is never null, so a null
-            // argument reaches ToISAbsolutePath and becomes the store root.
-            ValidateRemoteFile(ToISAbsolutePath(targetDeviceDirPath), "targetDeviceDirPath");
+            ValidateRemoteFile(targetDeviceDirPath, "targetDeviceDirPath");
             mRemoteFile.MakeDirectory(ToISAbsolutePath(targetDeviceDirPath));
         }
 

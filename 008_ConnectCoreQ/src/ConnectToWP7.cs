@@ -19,7 +19,7 @@ namespace ConnectCoreQ
     {
         /// <summary>
         /// Static, so once an installer run succeeds, every instance in the process skips it; a
-        /// failed or skipped run stores false again.
+        /// failed run stores false, and a skipped run keeps what it was.
         /// </summary>
         private static bool coreReady = false;
         public ManualResetEvent ManualReset;
@@ -58,7 +58,7 @@ namespace ConnectCoreQ
 			// The installer is looked up next to the entry assembly, not in the working directory.
 			string str3 = str + StringTable.xWT6VLdKH(98) + str2;
             // When the file is missing or the runtime is already marked ready, nothing is run and
-            // coreReady is set to false at the end.
+            // coreReady keeps its value.
             if (File.Exists(str3) && !coreReady)
             {
                 // Cleared before the thread starts so that a signal from an earlier run cannot end
@@ -73,6 +73,7 @@ namespace ConnectCoreQ
                     process.Start();
                     process.WaitForExit();
                     int exitCode = process.ExitCode;
+                    process.Dispose();
                     if (exitCode == 0)
                     {
                         result = true;
@@ -95,7 +96,7 @@ namespace ConnectCoreQ
             }
             else
             {
-                result = false;
+                result = coreReady;
             }
             // A later call runs the installer again whenever this is false.
             coreReady = result;
