@@ -233,7 +233,8 @@ namespace Solbedex.Serialization.Document.Syntax
                         if (token.Sign == Reserved.Brace_R)
                             return json;
                         // After a comma the next token must be a key, so '{"a":1,}' fails when '}'
-                        // reaches the default case. Without one, only the end of input may follow.
+                        // reaches the default case. Any other token lacks its comma; the end of
+                        // input is left to be reported as a missing '}'.
                         if (token.Sign == Reserved.Comma)
                             token = m_Reader.Read();
                         else if (token.Sign != Reserved.None)
