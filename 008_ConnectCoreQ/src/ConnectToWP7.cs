@@ -32,8 +32,8 @@ namespace ConnectCoreQ
         }
 
         /// <summary>
-        /// Returns true only when the installer file exists, runs, and exits with code 0. Throws if
-        /// the installer has not exited within 30 seconds.
+        /// Returns true when the installer file exists, runs, and exits with code 0, or when an
+        /// earlier run already did. Throws if the installer has not exited within 30 seconds.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool RunCoreInstaller()
