@@ -13,8 +13,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 008's IDevice adapters over 006, on the phone stand-in: a datastore folder whose platform
-    /// "Phone" has the emulator "A" and the phone "B".
+    /// ConnectCoreQ's IDevice adapters over MicrosoftSmartDeviceConnectivity, on the phone
+    /// stand-in: a datastore folder whose platform "Phone" has the emulator "A" and the phone "B".
     /// </summary>
     public class ConnectCoreQTests : IDisposable
     {
