@@ -23,28 +23,28 @@ namespace BLLCommon
 
         public DevicesListener()
         {
-            WqlEventQuery q = new WqlEventQuery(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1132),eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1184));
+            WqlEventQuery query = new WqlEventQuery(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1132),eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1184));
             // WMI polls once per second, so an event can reach the handler up to a second late.
-            q.WithinInterval = new TimeSpan(0, 0, 1);//以秒为单位，查询间隔
+            query.WithinInterval = new TimeSpan(0, 0, 1);//以秒为单位，查询间隔
 
-            _watcher = new ManagementEventWatcher(q);
+            _watcher = new ManagementEventWatcher(query);
             _watcher.EventArrived += (s, e) =>
 
             {
-                var ent = e.NewEvent.Properties[eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1260)].Value as ManagementBaseObject;
+                var instance = e.NewEvent.Properties[eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1260)].Value as ManagementBaseObject;
 
-                var text = (string)ent.Properties[eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1292)].Value;
+                var deviceId = (string)instance.Properties[eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1292)].Value;
 
-                var text2 = e.NewEvent.GetText(TextFormat.Mof);
+                var eventText = e.NewEvent.GetText(TextFormat.Mof);
 
                 // Events without a device id are dropped before any state changes.
-                if (text == null) return;
+                if (deviceId == null) return;
 
                 var list = USB.AllPnPEntities;
                 // LastPnpInfo keeps the previous device when the new id is not found, so the
                 // version check below still has something to use.
                 LastPnpInfo = PNPInfo;
-                PNPInfo = list.Where(i => i.PNPDeviceID == text).FirstOrDefault();
+                PNPInfo = list.Where(i => i.PNPDeviceID == deviceId).FirstOrDefault();
                 if (PNPInfo != null)
                     LastPnpInfo = PNPInfo;
 
@@ -53,7 +53,7 @@ namespace BLLCommon
                 var connected = WPConnect(list);
                 // Each of these text checks can stop the event before it is raised;
                 // isWPConnectAlready keeps one connect from being reported twice.
-                if (text2.Contains(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1318)))
+                if (eventText.Contains(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1318)))
                 {
                     if (connected == false)
                         isWPConnectAlready = false;
@@ -61,13 +61,13 @@ namespace BLLCommon
                         return;
                 }
 
-                if (text2.Contains(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1368)) && isWPConnectAlready)
+                if (eventText.Contains(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1368)) && isWPConnectAlready)
                     return;
 
-                if (connected == false && text2.Contains(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1418)))
+                if (connected == false && eventText.Contains(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1418)))
                     return;
 
-                if (connected && text2.Contains(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1468)))
+                if (connected && eventText.Contains(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1468)))
                     isWPConnectAlready = true;
 
                 if (DeviceConnected != null)
@@ -81,8 +81,8 @@ namespace BLLCommon
                     DeviceConnectInfomation.DeviceConnectInfo = new DeviceConnectInfo()
                     {
                         IsCreated = isWPConnectAlready,
-                        PhoneVersion = (CalrezaClient.PhoneVersion)(LastPnpInfo != null ?
-                                LastPnpInfo.Service == eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1518) ? CalrezaClient.PhoneVersion.V7 : CalrezaClient.PhoneVersion.V8 : CalrezaClient.PhoneVersion.V8),
+                        PhoneVersion = LastPnpInfo != null ?
+                                LastPnpInfo.Service == eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1518) ? CalrezaClient.PhoneVersion.V7 : CalrezaClient.PhoneVersion.V8 : CalrezaClient.PhoneVersion.V8,
                         PNPInfo = PNPInfo
                     };
                     DeviceConnectEvent(this, DeviceConnectInfomation);

@@ -79,7 +79,6 @@ namespace BLLCommon
             Type cRegKeyType = Type.GetType(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1782));
             FieldInfo cRegHandleField = cRegKeyType.GetField(eaXE654cib43x2Dtvl.ULgfh1o5KqsA5nE1QM.sCCRwcxri(1840), BindingFlags.NonPublic | BindingFlags.Instance);
             SafeHandle cRegKeyHandle = (SafeHandle)cRegHandleField.GetValue(pRegistryKey);
-            IntPtr ptr = cRegKeyHandle.DangerousGetHandle();
             return cRegKeyHandle.DangerousGetHandle();
         }
 
