@@ -5,9 +5,9 @@ using System.Runtime.InteropServices;
 namespace Microsoft.SmartDevice.ConnectivityQ
 {
     /// <summary>
-    /// 4160 is a combination of TypeLibTypeFlags bits.
+    /// The byte stream to a service of an agent on the device, as the connection hands it out.
     /// </summary>
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [Guid("720925ED-BF3D-4B1A-9404-5142C4DF799C")]
     [ComImport]
     internal interface ICcManagedTransportStream

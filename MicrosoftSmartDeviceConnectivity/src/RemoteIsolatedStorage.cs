@@ -282,7 +282,7 @@ namespace Microsoft.SmartDevice.ConnectivityQ
         /// </exception>
         public void DeleteFile(string targetDeviceFilePath)
         {
-            ValidateRemoteFile(targetDeviceFilePath, "targetDtargetDeviceFilePatheviceFileInfo");
+            ValidateRemoteFile(targetDeviceFilePath, "targetDeviceFilePath");
             mRemoteFile.RemoveFile(ToISAbsolutePath(targetDeviceFilePath));
         }
 

@@ -199,7 +199,7 @@ namespace Microsoft.SmartDevice.ConnectivityQ
             {
                 throw new InvalidOperationException(CoreconUI.ErrorProcessNotStarted);
             }
-            return (long)mPid;
+            return mPid;
         }
 
         /// <summary>

@@ -167,20 +167,18 @@ namespace Microsoft.SmartDevice.ConnectivityQ
             InstructionSetType instructionSet = InstructionSetType.Unknown;
             switch (instSet)
             {
-                case 0x00010001:
-                case 0x01020000:
-                case 0x01020001:
-                case 0x01030000:
-                case 0x01030001:
-                case 0x04020001:
-                case 0x05010000:
-                case 0x05010001:
-                case 0x05020000:
-                case 0x05020001:
-                case 0x05030000:
-                case 0x05030001:
-                    // The listed values are cast straight through, so they must match the enum's
-                    // underlying numbers.
+                case (uint)InstructionSetType.X86:
+                case (uint)InstructionSetType.MipsII:
+                case (uint)InstructionSetType.MipsIIfp:
+                case (uint)InstructionSetType.MipsIV:
+                case (uint)InstructionSetType.MipsIVfp:
+                case (uint)InstructionSetType.Sh4:
+                case (uint)InstructionSetType.Armv4:
+                case (uint)InstructionSetType.Armv4fp:
+                case (uint)InstructionSetType.Armv4i:
+                case (uint)InstructionSetType.Armv4ifp:
+                case (uint)InstructionSetType.Armv4t:
+                case (uint)InstructionSetType.Armv4tfp:
                     instructionSet = (InstructionSetType)instSet;
                     break;
             }
@@ -209,13 +207,13 @@ namespace Microsoft.SmartDevice.ConnectivityQ
             // The device time is taken field by field with no time zone, so Kind is Unspecified;
             // an out of range field, such as a zero month, makes the constructor throw.
             mCurrentTime = new DateTime(
-                (int)tagsysinfo.m_CurrentTime.wYear,
-                (int)tagsysinfo.m_CurrentTime.wMonth,
-                (int)tagsysinfo.m_CurrentTime.wDay,
-                (int)tagsysinfo.m_CurrentTime.wHour,
-                (int)tagsysinfo.m_CurrentTime.wMinute,
-                (int)tagsysinfo.m_CurrentTime.wSecond,
-                (int)tagsysinfo.m_CurrentTime.wMilliseconds);
+                tagsysinfo.m_CurrentTime.wYear,
+                tagsysinfo.m_CurrentTime.wMonth,
+                tagsysinfo.m_CurrentTime.wDay,
+                tagsysinfo.m_CurrentTime.wHour,
+                tagsysinfo.m_CurrentTime.wMinute,
+                tagsysinfo.m_CurrentTime.wSecond,
+                tagsysinfo.m_CurrentTime.wMilliseconds);
             mBatteryLifetime = (int)tagsysinfo.m_BatteryLifeTime;
             mBatteryFullLifetime = (int)tagsysinfo.m_BatteryFullLifeTime;
             mBackupBatteryLifetime = (int)tagsysinfo.m_BackupBatteryLifeTime;
