@@ -6,7 +6,6 @@ namespace ConnectCoreQ
     using System.Globalization;
     using System.IO;
     using System.Reflection;
-    using System.Runtime.CompilerServices;
     using System.Threading;
     using Microsoft.SmartDevice.ConnectivityQ;
     using Connect.Interface;
@@ -24,7 +23,6 @@ namespace ConnectCoreQ
         private static bool coreReady = false;
         public ManualResetEvent ManualReset;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ConnectToWP7()
         {
             // Starts unsignalled; the installer thread sets it when the child process exits.
@@ -35,31 +33,30 @@ namespace ConnectCoreQ
         /// Returns true when the installer file exists, runs, and exits with code 0, or when an
         /// earlier run already did. Throws if the installer has not exited within 30 seconds.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal bool RunCoreInstaller()
         {
-            string str = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
-            string str2 = "";
+            string appFolder = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+            string installerName = "";
             bool result = false;
             // The installer file name depends on the OS: one choice for 64-bit, another for 32-bit
             // with a major version below 6, a third for other 32-bit systems.
             if (Environment.Is64BitOperatingSystem)
             {
-				str2 = StringTable.xWT6VLdKH(0);
+				installerName = StringTable.xWT6VLdKH(0);
             }
             else if (Environment.OSVersion.Version.Major < 6)
             {
-				str2 = StringTable.xWT6VLdKH(30);
+				installerName = StringTable.xWT6VLdKH(30);
             }
             else
             {
-				str2 = StringTable.xWT6VLdKH(64);
+				installerName = StringTable.xWT6VLdKH(64);
             }
 			// The installer is looked up next to the entry assembly, not in the working directory.
-			string str3 = str + StringTable.xWT6VLdKH(98) + str2;
+			string installerPath = appFolder + StringTable.xWT6VLdKH(98) + installerName;
             // When the file is missing or the runtime is already marked ready, nothing is run and
             // coreReady keeps its value.
-            if (File.Exists(str3) && !coreReady)
+            if (File.Exists(installerPath) && !coreReady)
             {
                 // Cleared before the thread starts so that a signal from an earlier run cannot end
                 // this wait early.
@@ -68,7 +65,7 @@ namespace ConnectCoreQ
                 {
                     Process process = new Process
                     {
-                        StartInfo = { FileName = str3, UseShellExecute = false, CreateNoWindow = true }
+                        StartInfo = { FileName = installerPath, UseShellExecute = false, CreateNoWindow = true }
                     };
                     process.Start();
                     process.WaitForExit();
@@ -88,8 +85,7 @@ namespace ConnectCoreQ
                 thread.Start();
                 // On timeout the worker thread and the child process keep running, and result is
                 // not stored.
-                bool flag2 = ManualReset.WaitOne(TimeSpan.FromSeconds(30.0), false);
-                if (!flag2)
+                if (!ManualReset.WaitOne(TimeSpan.FromSeconds(30.0), false))
                 {
                     throw new Exception();
                 }
@@ -104,12 +100,11 @@ namespace ConnectCoreQ
         }
 
         //返回值为null device，则设备检测失败
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Tuple<IDevice, int> CreatDevice()
         {
             // A null device with errCode 0 means no matching non-emulator device was found on the
             // named platform.
-            IDevice dp = null;
+            IDevice connectedDevice = null;
             int errCode = 0;
             try
             {
@@ -122,8 +117,8 @@ namespace ConnectCoreQ
                 return new Tuple<IDevice, int>(null, 5);
             }
 
-            DatastoreManager DatastoreManager = new DatastoreManager(CultureInfo.CurrentUICulture.LCID);
-            Collection<Platform> platforms = DatastoreManager.GetPlatforms();
+            DatastoreManager datastoreManager = new DatastoreManager(CultureInfo.CurrentUICulture.LCID);
+            Collection<Platform> platforms = datastoreManager.GetPlatforms();
             foreach (Platform platform in platforms)
             {
                 if (platform.Name == StringTable.xWT6VLdKH(106))
@@ -138,7 +133,7 @@ namespace ConnectCoreQ
                                 // Only the first non-emulator device is tried. The break leaves
                                 // the device loop whether or not the connection succeeds.
                                 device.Connect();
-                                dp = new DeviceObject(device, false);
+                                connectedDevice = new DeviceObject(device, false);
                                 break;
                             }
                             catch (Exception e)
@@ -146,7 +141,7 @@ namespace ConnectCoreQ
                                 if (e is Microsoft.SmartDevice.ConnectivityQ.SmartDeviceException)
                                 {
                                     // Only a SmartDeviceException supplies an error code; any
-                                    // other exception leaves errCode at 0 and dp null.
+                                    // other exception leaves errCode at 0 and connectedDevice null.
                                     errCode = (e as Microsoft.SmartDevice.ConnectivityQ.SmartDeviceException).ErrorCode;
                                 }
                                 break;
@@ -155,7 +150,7 @@ namespace ConnectCoreQ
                     }
                 }
             }
-            return new Tuple<IDevice, int>(dp, errCode);
+            return new Tuple<IDevice, int>(connectedDevice, errCode);
         }
     }
 }

@@ -3,7 +3,6 @@ namespace ConnectCoreQ
     using Microsoft.SmartDevice.ConnectivityQ;
     using System;
     using System.Collections.ObjectModel;
-    using System.Runtime.CompilerServices;
     using Connect.Interface;
     using System.Runtime.InteropServices;
 
@@ -16,7 +15,6 @@ namespace ConnectCoreQ
         private Microsoft.SmartDevice.ConnectivityQ.Device innerDevice;
         private bool primaryTargetVersion = false;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Activate()
         {
             innerDevice.Activate();
@@ -24,7 +22,6 @@ namespace ConnectCoreQ
 
         public bool IsPrimaryTargetVersion
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return primaryTargetVersion;
@@ -34,24 +31,20 @@ namespace ConnectCoreQ
         /// Always reports 7; assignments are ignored.
         /// </summary>
         public int TargetPhoneVersion {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get 
             {
                 return 7;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Connect()
         {
             innerDevice.Connect();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public DeviceObject(Microsoft.SmartDevice.ConnectivityQ.Device device, bool isPrimaryTargetVersion)
         {
             innerDevice = device;
@@ -59,19 +52,16 @@ namespace ConnectCoreQ
             primaryTargetVersion = isPrimaryTargetVersion;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Disconnect()
         {
             innerDevice.Disconnect();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IFileDeployer GetFileDeployer()
         {
             return new FileDeployerObject(innerDevice.GetFileDeployer());
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IRemoteAgent GetRemoteAgent(string packageId)
         {
             // The package id string is turned into an ObjectId on every call.
@@ -81,25 +71,22 @@ namespace ConnectCoreQ
         /// Builds a new collection of wrappers on each call, so edits to it do not change the
         /// device.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Collection<IRemoteApplication> GetInstalledApplications()
         {
-            Collection<IRemoteApplication>  rap = new Collection<IRemoteApplication>();
-            Collection<Microsoft.SmartDevice.ConnectivityQ.RemoteApplication> netRaps = innerDevice.GetInstalledApplications();
-            foreach (var item in netRaps)
+            Collection<IRemoteApplication>  applications = new Collection<IRemoteApplication>();
+            Collection<Microsoft.SmartDevice.ConnectivityQ.RemoteApplication> innerApplications = innerDevice.GetInstalledApplications();
+            foreach (var item in innerApplications)
             {
-                rap.Add(new RemoteApplicationObject(item));
+                applications.Add(new RemoteApplicationObject(item));
             }
-            return rap;
+            return applications;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsApplicationInstalled(Guid productId)
         {
             return innerDevice.IsApplicationInstalled(productId);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IRemoteApplication GetApplication(Guid productId)
         {
             // A new wrapper is created per call, so two calls give distinct objects for the same
@@ -107,25 +94,21 @@ namespace ConnectCoreQ
             return new RemoteApplicationObject(innerDevice.GetApplication(productId));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IRemoteApplication InstallApplication(Guid productId, Guid instanceId, string applicationGenre, string iconPath, string xapPackage)
         {
             return new RemoteApplicationObject(innerDevice.InstallApplication(productId, instanceId, applicationGenre, iconPath, xapPackage));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsConnected()
         {
             return innerDevice.IsConnected();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ISystemInfo GetSystemInfo()
         {
             return new SystemInfoObject(innerDevice.GetSystemInfo());
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetEndPoints(int servicePort, out string pSourceIp, out string pDestinationIp, out int destinationPort)
         {            
             // Not available for this device type; callers must not depend on it.

@@ -1,7 +1,6 @@
 namespace ConnectCoreQ
 {
     using Microsoft.SmartDevice.ConnectivityQ;
-    using System.Runtime.CompilerServices;
     using Connect.Interface;
 
     /// <summary>
@@ -10,20 +9,17 @@ namespace ConnectCoreQ
     public class FileDeployerObject : IFileDeployer
     {
         private Microsoft.SmartDevice.ConnectivityQ.FileDeployer innerDeployer;
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void DownloadPackage(string packageId)
         {
             // The package id string is turned into an ObjectId on every call.
             innerDeployer.DownloadPackage(new ObjectId(packageId));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal FileDeployerObject(Microsoft.SmartDevice.ConnectivityQ.FileDeployer fileDeployer)
         {
             innerDeployer = fileDeployer;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ReceiveFile(string sourceDeviceFileName, string destinationDesktopFileName, bool overwrite)
         {
             innerDeployer.ReceiveFile(sourceDeviceFileName, destinationDesktopFileName, overwrite);
@@ -32,13 +28,11 @@ namespace ConnectCoreQ
         /// <summary>
         /// These overloads pass no overwrite or register flag, so the library defaults apply.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ReceiveFile(string sourceDeviceFileName, string destinationDesktopFileName)
         {
             innerDeployer.ReceiveFile(sourceDeviceFileName, destinationDesktopFileName);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendFile(string sourceDesktopFileName, string destinationDeviceFileName, bool overwrite, bool register)
         {
             innerDeployer.SendFile(sourceDesktopFileName, destinationDeviceFileName, overwrite, register);
@@ -47,7 +41,6 @@ namespace ConnectCoreQ
         /// <summary>
         /// Passes no overwrite or register flag, so the library defaults apply.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendFile(string sourceDesktopFileName, string destinationDeviceFileName)
         {
             innerDeployer.SendFile(sourceDesktopFileName, destinationDeviceFileName);

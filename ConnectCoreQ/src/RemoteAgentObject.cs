@@ -1,7 +1,6 @@
 namespace ConnectCoreQ
 {
     using Microsoft.SmartDevice.ConnectivityQ;
-    using System.Runtime.CompilerServices;
     using Connect.Interface;
 
     /// <summary>
@@ -10,7 +9,6 @@ namespace ConnectCoreQ
     public class RemoteAgentObject : IRemoteAgent
     {
         private Microsoft.SmartDevice.ConnectivityQ.RemoteAgent innerAgent;
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IDevicePacketStream CreatePacketStream(string serviceId)
         {
             // The service id string is turned into an ObjectId, and the returned stream is wrapped
@@ -18,13 +16,11 @@ namespace ConnectCoreQ
             return new DevicePacketStreamObject(innerAgent.CreatePacketStream(new ObjectId(serviceId)));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal RemoteAgentObject(Microsoft.SmartDevice.ConnectivityQ.RemoteAgent remoteAgent)
         {
             innerAgent = remoteAgent;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Start(string arguments)
         {
             innerAgent.Start(arguments);

@@ -2,7 +2,6 @@ namespace ConnectCoreQ
 {
     using System;
     using Microsoft.SmartDevice.ConnectivityQ;
-    using System.Runtime.CompilerServices;
     using Connect.Interface;
     using System.Runtime.InteropServices;
 
@@ -15,38 +14,32 @@ namespace ConnectCoreQ
         private Microsoft.SmartDevice.ConnectivityQ.RemoteApplication innerApplication;
         public Guid InstanceID
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return innerApplication.InstanceID;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void TerminateRunningInstances()
         {
             innerApplication.TerminateRunningInstances();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateApplication(string applicationGenre, string iconPath, string xapPackage)
         {
             innerApplication.UpdateApplication(applicationGenre, iconPath, xapPackage);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Launch()
         {
             innerApplication.Launch();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Launch(string serviceInfo)
         {
             innerApplication.Launch(serviceInfo);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsRunning()
         {
             return innerApplication.IsRunning();
@@ -55,7 +48,6 @@ namespace ConnectCoreQ
         /// <summary>
         /// A new storage wrapper is created on every call.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public IRemoteIsolatedStorageFile GetIsolatedStore()
         {
             return new RemoteIsolatedStorageFileObject(innerApplication.GetIsolatedStore());
@@ -64,7 +56,6 @@ namespace ConnectCoreQ
         /// <summary>
         /// Returns the library's result as it is, without checking it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool UpdateInstalledFile(string fileNameRelPath, string srcFilePath)
         {
             return innerApplication.UpdateInstalledFile(fileNameRelPath, srcFilePath);
@@ -73,19 +64,16 @@ namespace ConnectCoreQ
         /// <summary>
         /// The two arrays are forwarded as they are; their lengths are not compared here.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public int UpdateInstalledFiles(string[] fileList, string[] xapDeviceRelativePaths)
         {
             return innerApplication.UpdateInstalledFiles(fileList, xapDeviceRelativePaths);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateInstalledFilesInfo(string[] fileList, string[] xapDeviceRelativePaths)
         {
             innerApplication.UpdateInstalledFilesInfo(fileList, xapDeviceRelativePaths);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Uninstall()
         {
             innerApplication.Uninstall();
@@ -93,14 +81,12 @@ namespace ConnectCoreQ
 
         public Guid ProductID
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return innerApplication.ProductID;
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal RemoteApplicationObject(Microsoft.SmartDevice.ConnectivityQ.RemoteApplication remoteApplication)
         {
             innerApplication = remoteApplication;

@@ -3,7 +3,6 @@ namespace ConnectCoreQ
     using System;
     using System.Collections.Generic;
     using Microsoft.SmartDevice.ConnectivityQ;
-    using System.Runtime.CompilerServices;
     using Connect.Interface;
 
     /// <summary>
@@ -16,10 +15,9 @@ namespace ConnectCoreQ
         /// The argument is used both as a directory path and as a listing pattern. A missing
         /// directory is created first, so this call can change the device.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public List<IRemoteFileInfo> GetDirectoryListing(string searchPattern)
         {
-            List<IRemoteFileInfo> rfi = new List<IRemoteFileInfo>();
+            List<IRemoteFileInfo> fileInfos = new List<IRemoteFileInfo>();
             if (!innerStorage.DirectoryExists(searchPattern))
             {
                 innerStorage.CreateDirectory(searchPattern);
@@ -28,26 +26,23 @@ namespace ConnectCoreQ
             // empty result can also mean an error.
             try
 	        {
-                List<Microsoft.SmartDevice.ConnectivityQ.RemoteFileInfo> remoteFileInfo = innerStorage.GetDirectoryListing(searchPattern);
-                foreach (var item in remoteFileInfo)
+                List<Microsoft.SmartDevice.ConnectivityQ.RemoteFileInfo> listing = innerStorage.GetDirectoryListing(searchPattern);
+                foreach (var item in listing)
                 {
-                    IRemoteFileInfo ieta = new RemoteFileInfoObject(item);
-                    rfi.Add(ieta);
+                    fileInfos.Add(new RemoteFileInfoObject(item));
                 }     
 	        }
 	        catch (System.Exception)
 	        {
 	        }
-            return rfi;
+            return fileInfos;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void CreateDirectory(string targetDeviceDirPath)
         {
             innerStorage.CreateDirectory(targetDeviceDirPath);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool DirectoryExists(string targetDeviceDirPath)
         {
             return innerStorage.DirectoryExists(targetDeviceDirPath);
@@ -55,13 +50,11 @@ namespace ConnectCoreQ
         /// <summary>
         /// Unlike DeleteFile, no existence check is made, so library errors reach the caller.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void DeleteDirectory(string targetDeviceDirPath)
         {
             innerStorage.DeleteDirectory(targetDeviceDirPath);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void DeleteFile(string targetDeviceFilePath)
         {
             // Deleting a file that does not exist does nothing instead of throwing.
@@ -71,25 +64,21 @@ namespace ConnectCoreQ
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool FileExists(string targetDeviceFilePath)
         {
             return innerStorage.FileExists(targetDeviceFilePath);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ReceiveFile(string sourceDeviceFilePath, string targetDesktopFilePath, bool createNew)
         {
             innerStorage.ReceiveFile(sourceDeviceFilePath, targetDesktopFilePath, createNew);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendFile(string sourceDesktopFilePath, string targetDeviceFilePath, bool createNew)
         {
             innerStorage.SendFile(sourceDesktopFilePath, targetDeviceFilePath, createNew);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal RemoteIsolatedStorageFileObject(Microsoft.SmartDevice.ConnectivityQ.RemoteIsolatedStorageFile remoteISFile)
         {
             innerStorage = remoteISFile;

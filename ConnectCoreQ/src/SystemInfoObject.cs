@@ -14,26 +14,26 @@ namespace ConnectCoreQ
         /// Assigned only in the constructor. Every getter dereferences it, so it must be non-null
         /// before any property is read.
         /// </summary>
-        private SystemInfo st;
+        private SystemInfo innerSystemInfo;
         public int OSMajor
         {
             get
             {
-                return st.OSMajor;
+                return innerSystemInfo.OSMajor;
             }
         }
         public int OSMinor
         {
             get
             {
-                return st.OSMinor;
+                return innerSystemInfo.OSMinor;
             }
         }
         public int OSBuildNo
         {
             get
             {
-                return st.OSBuildNo;
+                return innerSystemInfo.OSBuildNo;
             }
         }
         public string ProcessorArchitecture
@@ -42,7 +42,7 @@ namespace ConnectCoreQ
             {
                 // Returned as text so that callers of ISystemInfo need not reference the
                 // connectivity library's type for this value.
-                return st.ProcessorArchitecture.ToString();
+                return innerSystemInfo.ProcessorArchitecture.ToString();
             }
         }
         public string InstructionSet
@@ -50,98 +50,98 @@ namespace ConnectCoreQ
             get
             {
                 // Converted to text for the same reason as ProcessorArchitecture.
-                return st.InstructionSet.ToString();
+                return innerSystemInfo.InstructionSet.ToString();
             }
         }
         public int NumberOfProcessors
         {
             get
             {
-                return st.NumberOfProcessors;
+                return innerSystemInfo.NumberOfProcessors;
             }
         }
             public int TotalPhys
         {
             get
             {
-                return st.TotalPhys;
+                return innerSystemInfo.TotalPhys;
             }
         }
         public int AvailPhys
         {
             get
             {
-                return st.AvailPhys;
+                return innerSystemInfo.AvailPhys;
             }
         }
         public int TotalVirtual
         {
             get
             {
-                return st.TotalVirtual;
+                return innerSystemInfo.TotalVirtual;
             }
         }
         public int AvailVirtual
         {
             get
             {
-                return st.AvailVirtual;
+                return innerSystemInfo.AvailVirtual;
             }
         }
          public byte ACLineStatus
         {
             get
             {
-                return st.ACLineStatus;
+                return innerSystemInfo.ACLineStatus;
             }
         }
         public int AvailPageFile
         {
             get
             {
-                return st.AvailPageFile;
+                return innerSystemInfo.AvailPageFile;
             }
         }
         public byte BackupBatteryFlag
         {
             get
             {
-                return st.BackupBatteryFlag;
+                return innerSystemInfo.BackupBatteryFlag;
             }
         }
         public int BackupBatteryFullLifetime
         {
             get
             {
-                return st.BackupBatteryFullLifetime;
+                return innerSystemInfo.BackupBatteryFullLifetime;
             }
         }
         public byte BackupBatteryLifePercent
         {
             get
             {
-                return st.BackupBatteryLifePercent;
+                return innerSystemInfo.BackupBatteryLifePercent;
             }
         }
         public byte BatteryFlag
         {
             get
             {
-                return st.BatteryFlag;
+                return innerSystemInfo.BatteryFlag;
             }
         }
         public int BackupBatteryLifetime
         {
             get
             {
-                return st.BackupBatteryLifetime;
+                return innerSystemInfo.BackupBatteryLifetime;
             }
         }
         public int PageSize
         {
             get
             {
-                return st.PageSize;
+                return innerSystemInfo.PageSize;
             }
         }
         /// <summary>
@@ -152,21 +152,21 @@ namespace ConnectCoreQ
         {
             get
             {
-                return st.CurrentTime;
+                return innerSystemInfo.CurrentTime;
             }
         }
         public int TotalPageFile
         {
             get
             {
-                return st.TotalPageFile;
+                return innerSystemInfo.TotalPageFile;
             }
         }
         public byte BatteryLifePercent
         {
             get
             {
-                return st.BatteryLifePercent;
+                return innerSystemInfo.BatteryLifePercent;
             }
         }
 
@@ -176,7 +176,7 @@ namespace ConnectCoreQ
         /// </summary>
         public SystemInfoObject(SystemInfo systemInfo)
         {
-            st = systemInfo;
+            innerSystemInfo = systemInfo;
         }
     }
 }
