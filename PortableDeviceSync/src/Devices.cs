@@ -197,12 +197,12 @@ namespace PortableDeviceSync
                         {
                             if (leftSize <= bufferSize)
                             {
-                                fileInfo.Read((ulong)i, Convert.ToUInt32(leftSize), ref buffer);
+                                fileInfo.Read(i, Convert.ToUInt32(leftSize), ref buffer);
                                 // The bool is true only for the final chunk.
                                 callback(fileInfo.FileId, fileInfo.GetFileName(), fileInfo.TaskType, fileSize, true, buffer);
                                 break;
                             }
-                            fileInfo.Read((ulong)i, bufferSize, ref buffer);
+                            fileInfo.Read(i, bufferSize, ref buffer);
                             callback(fileInfo.FileId, fileInfo.GetFileName(), fileInfo.TaskType, fileSize, false, buffer);
                             i += bufferSize;
                             if (leftSize > bufferSize)

@@ -379,15 +379,15 @@ namespace Solbedex.Serialization.Objects
             {
                 var tcache = GetTypeCache(type);
                 var dict = (IDictionary)tcache.CreateInstance();
-                bool flag = type.HasElementType;
+                bool hasEntryType = type.HasElementType;
                 Type entryType = null;
                 Type keyType = null;
                 Type valType = null;
-                if (flag)
+                if (hasEntryType)
                     entryType = type.GetElementType();
-                else if (flag = type.IsGenericType)
+                else if (hasEntryType = type.IsGenericType)
                     entryType = typeof(KeyValuePair<,>).MakeGenericType(type.GetGenericArguments());
-                if (flag)
+                if (hasEntryType)
                 {
                     keyType = entryType.GetProperty("Key").PropertyType;
                     valType = entryType.GetProperty("Value").PropertyType;
@@ -396,7 +396,7 @@ namespace Solbedex.Serialization.Objects
                 }
                 foreach (KeyValuePair<string, object> entry in json)
                 {
-                    if (flag)
+                    if (hasEntryType)
                     {
                         // Keys arrive as text and pass through the same base conversion as values;
                         // for example, "42" for an Int32 key gives 42.
